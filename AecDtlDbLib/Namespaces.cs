@@ -7,6 +7,3 @@ namespace Autodesk.ADT.AecDtlDbLib.Styles { internal static class NamespaceDoc {
 namespace Autodesk.ADT.AecDtlDbLib.Views { internal static class NamespaceDoc { } }
 namespace Autodesk.ADT.AecDtlDbLib.Util { internal static class NamespaceDoc { } }
 namespace Autodesk.ADT.AecDtlDbLib.CommonInterfaces { internal static class NamespaceDoc { } }
-namespace Autodesk.ADT.AecDtlDbLib.Components { internal static class NamespaceDoc { } }
-namespace Autodesk.ADT.AecDtlDbLib.Components.Data { internal static class NamespaceDoc { } }
-namespace Autodesk.ADT.AecDtlDbLib.Components.DBAccess { internal static class NamespaceDoc { } }

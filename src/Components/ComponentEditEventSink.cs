@@ -172,7 +172,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
     public void AddComponent(TreeNode treeNode)
     {
       //This function is only enabled when SelectNode is not null
-      ADTUIComp.Controls.DtlTreeNodeBase selectedNode = treeView.SelectedNode as ADTUIComp.Controls.DtlTreeNodeBase;
+      Autodesk.ADT.AecDtlDbUI.Controls.DtlTreeNodeBase selectedNode = treeView.SelectedNode as Autodesk.ADT.AecDtlDbUI.Controls.DtlTreeNodeBase;
       if (selectedNode == null)
         return;
 
@@ -243,7 +243,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
     public void AddComponentGroup(TreeNode treeNode)
     {
       //Check of the Selected Node. This function should only be called when Selected node is not null
-      ADTUIComp.Controls.DtlTreeNodeBase selectedNode = treeView.SelectedNode as ADTUIComp.Controls.DtlTreeNodeBase;
+      Autodesk.ADT.AecDtlDbUI.Controls.DtlTreeNodeBase selectedNode = treeView.SelectedNode as Autodesk.ADT.AecDtlDbUI.Controls.DtlTreeNodeBase;
       if (selectedNode == null)
         return;
 
@@ -397,6 +397,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
 
             //Reload from database
             treeView.ResetData(db);
+            inputDataManager.DataGraph = treeView.DataGraph;
 
             //Get the Root node Text
             string fingerprintText = treeView.Nodes[0].Text;

@@ -14,6 +14,7 @@ using System.Collections.Specialized;
 using Autodesk.ADT.AecDtlDbLib.Components.Data;
 using Autodesk.ADT.AecDtlDbUI.Components.Controls;
 using CommonException = Autodesk.ADT.AecDtlDbLib.DBAccess.CommonException;
+using Component = Autodesk.ADT.AecDtlDbLib.Components.Component;
 
 namespace Autodesk.ADT.AecDtlDbUI.Components
 {
@@ -354,7 +355,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
         }
 
         /// <summary>
-        /// The new group becomes a child of the selected object, whatever its type. Its id follows
+        /// The new group becomes a child of the selected group, or of the selected component's group. Its id follows
         /// the same rule as components: one above the largest group id, never below 100001.
         /// </summary>
         internal ComponentGroup AddComponentGroup(DtlObject _currentObject, String ancestorPathKey)
@@ -375,7 +376,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
             {
                 newGroup.Id = 100001;
             }
-            newGroup.ParentGroupId = currentObject.Id;
+            newGroup.ParentGroupId = currentObject is Component component ? component.ParentGroupId : currentObject.Id;
 
             ComponentDbManager dbAccess = new ComponentDbManager(dataBaseName);
             SqliteConnection sqliteConnection = dbAccess.EstablishConnection();

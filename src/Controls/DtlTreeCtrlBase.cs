@@ -290,7 +290,7 @@ internal abstract class DtlTreeCtrlBase : TreeView
   UtilityClass.GuardAgainstNullOrEmptyString("text", text);
   if (((TreeView)this).Nodes.Count > 0)
   {
-   ((TreeView)this).Nodes[0].Text = new string(text.AsSpan());
+   ((TreeView)this).Nodes[0].Text = text;
    return true;
   }
   return false;

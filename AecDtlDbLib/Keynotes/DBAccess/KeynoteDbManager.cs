@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using Autodesk.ADT.AecDtlDbLib.Data;
 using Autodesk.ADT.AecDtlDbLib.DBAccess;
 using Microsoft.Data.Sqlite;
@@ -119,5 +120,33 @@ namespace Autodesk.ADT.AecDtlDbLib.Keynotes.DBAccess
     /// <summary> Finds keynotes in keynote databases. </summary>
     public class KeynoteFinder
     {
+    }
+
+    /// <summary> Resolves keynote references against a list of keynote databases. </summary>
+    public class KeynoteDictionary
+    {
+        public StringCollection DBList { get; set; } = new StringCollection();
+
+        /// <summary> The note of the first keynote with the given key in the listed databases, or null. </summary>
+        public string GetNote(string key)
+        {
+            foreach (string dataBasePath in DBList)
+            {
+                KeynoteDbManager dbManager = new KeynoteDbManager(dataBasePath);
+                if (dbManager.EstablishConnection() == null)
+                    continue;
+                try
+                {
+                    Keynote keynote = dbManager.GetKeynote(key);
+                    if (keynote != null)
+                        return keynote.Note;
+                }
+                finally
+                {
+                    dbManager.Disconnect();
+                }
+            }
+            return null;
+        }
     }
 }

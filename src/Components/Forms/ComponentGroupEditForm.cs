@@ -231,8 +231,8 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
         internal void SetDialogData(ComponentGroup componentGroup)
         {
             this.textBoxID.Text = componentGroup.Id.ToString();
-            this.textBoxName.Text = new string(componentGroup.Name);
-            this.textBoxFilterKeywords.Text = new string(componentGroup.SearchKey);
+            this.textBoxName.Text = componentGroup.Name;
+            this.textBoxFilterKeywords.Text = componentGroup.SearchKey;
             if (componentGroup.PathKey != null && 0 < componentGroup.PathKey.Length)
             {
              this.comboBoxPathKey.SelectedIndex = dirKeys.IndexOfKey(componentGroup.PathKey);

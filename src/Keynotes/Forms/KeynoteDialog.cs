@@ -424,7 +424,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			comboBoxCurrentDatabase.Init(databaseList, databaseName, toUpper: false);
+			comboBoxCurrentDatabase.Init(databaseList, databaseName, addBrowseItem: false);
 			treeViewKeynoteTree.EditorMode = false;
 			treeViewKeynoteTree.ReadOnly = true;
 			ResetData();
@@ -509,7 +509,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 		{
 			// The selection is collapsed to the focused node so the new group is added under that
 			// node alone.
-			treeViewKeynoteTree.HighlightSelectedNodes(highlight: false);
+			treeViewKeynoteTree.HighlightSelectedNodes(bHighlight: false);
 			treeViewKeynoteTree.SelectedNodes.Clear();
 			treeViewKeynoteTree.SelectedNodes.Add(treeViewKeynoteTree.SelectedNode);
 			editEventSink.AddKeynoteGroup(treeViewKeynoteTree.SelectedNode);
@@ -523,7 +523,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 		private void buttonNewKeynote_Click(object sender, EventArgs e)
 		{
 			// Same collapse as for new groups, so the keynote goes under the focused node.
-			treeViewKeynoteTree.HighlightSelectedNodes(highlight: false);
+			treeViewKeynoteTree.HighlightSelectedNodes(bHighlight: false);
 			treeViewKeynoteTree.SelectedNodes.Clear();
 			treeViewKeynoteTree.SelectedNodes.Add(treeViewKeynoteTree.SelectedNode);
 			editEventSink.AddKeynote(treeViewKeynoteTree.SelectedNode);

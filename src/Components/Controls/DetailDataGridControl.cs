@@ -1,0 +1,285 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using Autodesk.ADT.AecDtlDbLib.Components;
+using Component = Autodesk.ADT.AecDtlDbLib.Components.Component;
+using Autodesk.ADT.AecDtlDbLib.Components.Data;
+using Autodesk.ADT.AecDtlDbLib.Components.DBAccess;
+using Autodesk.ADT.AecDtlDbLib.Keynotes.DBAccess;
+
+namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
+{
+    /// <summary>
+    /// The size table of the selected component: one row a size, headed by the columns' display
+    /// names. Edits stay in the grid until they are saved; leaving the table asks first.
+    /// </summary>
+    internal class DetailDataGridControl : DataGridView
+    {
+        private const string KeynoteColumn = "KEYNOTE";
+        private string dataBasePath;
+        private string tableName;
+        private DataTable table;
+        private int currentTableID = -1;
+
+        public event DataGridRowSelectedEventHandler dataGridRowSelected;
+        public event InsertRowEventHandler insertRowEvent;
+
+        public DetailDataGridControl()
+        {
+            SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            AllowDrop = true;
+        }
+
+        public IDetailDataGridKeynoteSelector KeynoteSelector { get; set; }
+
+        public KeynoteDictionary KeynoteDictionary { get; set; }
+
+        public IDetailDataGridDragDrop DragDropManager { get; set; }
+
+        public int CurrentTableID => currentTableID;
+
+        /// <summary> The ID of the selected size row, or -1. Setting it selects the row with that ID. </summary>
+        public int CurrentRowID
+        {
+            get
+            {
+                DataRowView row = CurrentRow?.DataBoundItem as DataRowView;
+                return row == null || row.Row.IsNull(SizeTableColumnInfoContainer.IdColumn) ? -1 : Convert.ToInt32(row[SizeTableColumnInfoContainer.IdColumn]);
+            }
+            set
+            {
+                foreach (DataGridViewRow row in Rows)
+                {
+                    if (row.DataBoundItem is DataRowView view && !view.Row.IsNull(SizeTableColumnInfoContainer.IdColumn)
+                        && Convert.ToInt32(view[SizeTableColumnInfoContainer.IdColumn]) == value)
+                    {
+                        CurrentCell = row.Cells[0];
+                        row.Selected = true;
+                        return;
+                    }
+                }
+            }
+        }
+
+        public int RowDataCount => table == null ? 0 : table.Rows.Count;
+
+        private bool HasChanges => table != null && table.GetChanges() != null;
+
+        public void OnDataBaseChanged(string newDataBase)
+        {
+            dataBasePath = newDataBase;
+            ClearDataGrid();
+        }
+
+        public void OnGroupSelected(int groupID)
+        {
+            ClearDataGrid();
+        }
+
+        public void OnTableSelected(int tableID)
+        {
+            DisplayTable(tableID);
+        }
+
+        public void OnCurrentTableModified()
+        {
+            if (currentTableID > 0)
+                DisplayTable(currentTableID);
+        }
+
+        /// <summary> Leaving a table with unsaved edits asks to save them; Cancel keeps the table. </summary>
+        public void TableSelectionChanging(CancelEventArgs e)
+        {
+            if (AskToSaveData(true) == SaveDataAction.Cancel)
+                e.Cancel = true;
+        }
+
+        public SaveDataAction AskToSaveData()
+        {
+            return AskToSaveData(false);
+        }
+
+        /// <summary> Asks whether to save the table's edits: Yes saves them, No drops them. </summary>
+        public SaveDataAction AskToSaveData(bool cancelable)
+        {
+            EndEdit();
+            if (!HasChanges)
+                return SaveDataAction.Save;
+            DialogResult answer = new ComponentMessageBox().ShowMessageBox(FindForm(), null, "ConfirmSaveSizeTableChanges", [tableName],
+                cancelable ? MessageBoxButtons.YesNoCancel : MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+            if (answer == DialogResult.Cancel)
+                return SaveDataAction.Cancel;
+            if (answer == DialogResult.Yes)
+                return SaveData() ? SaveDataAction.Save : SaveDataAction.Cancel;
+            table.RejectChanges();
+            return SaveDataAction.DoNotSave;
+        }
+
+        public void ClearDataGrid()
+        {
+            DataSource = null;
+            table = null;
+            tableName = null;
+            currentTableID = -1;
+        }
+
+        /// <summary> Shows the size table of the component with the given id. </summary>
+        public void DisplayTable(int tableID)
+        {
+            ComponentDbManager db = new ComponentDbManager(dataBasePath);
+            if (db.EstablishConnection() == null)
+                return;
+            try
+            {
+                Component component = db.GetComponent(tableID);
+                if (component == null)
+                {
+                    ClearDataGrid();
+                    return;
+                }
+                DataTable newTable = new DataTable(component.TableName);
+                using (Microsoft.Data.Sqlite.SqliteCommand command = db.CreateCommand($"SELECT * FROM \"{component.TableName}\" ORDER BY \"{SizeTableColumnInfoContainer.IdColumn}\""))
+                using (Microsoft.Data.Sqlite.SqliteDataReader reader = command.ExecuteReader())
+                {
+                    for (int i = 0; i < reader.FieldCount; i++)
+                        newTable.Columns.Add(reader.GetName(i), ClrType(reader.GetDataTypeName(i)));
+                    object[] values = new object[reader.FieldCount];
+                    while (reader.Read())
+                    {
+                        reader.GetValues(values);
+                        newTable.Rows.Add(values);
+                    }
+                }
+                newTable.AcceptChanges();
+                table = newTable;
+                tableName = component.TableName;
+                currentTableID = tableID;
+                DataSource = table;
+                foreach (DataGridViewColumn column in Columns)
+                    column.HeaderText = db.GetColumnDisplayName(tableID, column.DataPropertyName);
+            }
+            finally
+            {
+                db.Disconnect();
+            }
+        }
+
+        /// <summary> Writes the added, edited and deleted rows to the size table in one transaction. </summary>
+        public bool SaveData()
+        {
+            EndEdit();
+            ComponentDbManager db = new ComponentDbManager(dataBasePath);
+            if (table == null || db.EstablishConnection() == null)
+                return false;
+            try
+            {
+                if (!db.ComponentSizeTableDataManager.SaveRows(tableName, table))
+                    return false;
+                table.AcceptChanges();
+                return true;
+            }
+            finally
+            {
+                db.Disconnect();
+            }
+        }
+
+        /// <summary> Lets the keynote selector pick the key of the current keynote cell. </summary>
+        public void EditKeynoteKey()
+        {
+            if (KeynoteSelector == null || CurrentCell == null || !IsKeynoteColumn(CurrentCell.ColumnIndex))
+                return;
+            var dbList = KeynoteDictionary?.DBList ?? new System.Collections.Specialized.StringCollection();
+            string key = KeynoteSelector.SelectKeynote(CurrentCell.Value as string, dbList.Count > 0 ? dbList[0] : string.Empty, dbList);
+            if (key != null)
+            {
+                CurrentCell.Value = key;
+                NotifyCurrentCellDirty(true);
+                EndEdit();
+            }
+        }
+
+        protected override void OnSelectionChanged(EventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (currentTableID > 0)
+                dataGridRowSelected?.Invoke(currentTableID, CurrentRowID);
+        }
+
+        protected override void OnCellDoubleClick(DataGridViewCellEventArgs e)
+        {
+            base.OnCellDoubleClick(e);
+            if (e.RowIndex >= 0)
+                insertRowEvent?.Invoke(CurrentRowID);
+        }
+
+        /// <summary> A right click on a keynote cell in edit mode opens the keynote selector's menu. </summary>
+        protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
+        {
+            base.OnCellMouseDown(e);
+            if (e.Button != MouseButtons.Right || ReadOnly || KeynoteSelector == null || e.RowIndex < 0 || !IsKeynoteColumn(e.ColumnIndex))
+                return;
+            CurrentCell = Rows[e.RowIndex].Cells[e.ColumnIndex];
+            KeynoteSelector.GridCellContextMenu.Show(this, PointToClient(MousePosition));
+        }
+
+        /// <summary> Keynote cells show the note of their key as a tooltip. </summary>
+        protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+        {
+            base.OnCellFormatting(e);
+            if (KeynoteDictionary != null && e.RowIndex >= 0 && IsKeynoteColumn(e.ColumnIndex) && e.Value is string key)
+                Rows[e.RowIndex].Cells[e.ColumnIndex].ToolTipText = KeynoteDictionary.GetNote(key);
+        }
+
+        protected override void OnDragOver(DragEventArgs e)
+        {
+            base.OnDragOver(e);
+            e.Effect = DragDropManager != null && e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+
+        /// <summary> An image file dropped on a size row is stored by the host, then shown. </summary>
+        protected override void OnDragDrop(DragEventArgs e)
+        {
+            base.OnDragDrop(e);
+            if (DragDropManager == null || !(e.Data.GetData(DataFormats.FileDrop) is string[] files) || files.Length == 0)
+                return;
+            System.Drawing.Point point = PointToClient(new System.Drawing.Point(e.X, e.Y));
+            int rowIndex = HitTest(point.X, point.Y).RowIndex;
+            if (rowIndex < 0 || rowIndex >= RowDataCount)
+                return;
+            CurrentCell = Rows[rowIndex].Cells[0];
+            ComponentDbManager db = new ComponentDbManager(dataBasePath);
+            if (db.EstablishConnection() == null)
+                return;
+            string fileName = Path.GetFileName(files[0]);
+            try
+            {
+                DragDropManager.SetDatabase(dataBasePath);
+                DragDropManager.DoPreDragDrop(ref fileName, db, currentTableID, CurrentRowID);
+            }
+            finally
+            {
+                db.Disconnect();
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+            File.Copy(files[0], fileName, true);
+            DragDropManager.DoPostDragDrop(this, fileName);
+            dataGridRowSelected?.Invoke(currentTableID, CurrentRowID);
+        }
+
+        private bool IsKeynoteColumn(int columnIndex) =>
+            columnIndex >= 0 && string.Equals(Columns[columnIndex].DataPropertyName, KeynoteColumn, StringComparison.OrdinalIgnoreCase);
+
+        private static Type ClrType(string typeName)
+        {
+            switch (typeName)
+            {
+                case "DBTYPE_I4": return typeof(int);
+                case "DBTYPE_R8": return typeof(double);
+                default: return typeof(string);
+            }
+        }
+    }
+}
