@@ -188,7 +188,6 @@ internal class DBSelectionComboBox : ComboBox
   e.DrawBackground();
   e.DrawFocusRectangle();
   graphics.DrawString(text, this.Font, solidBrush, e.Bounds.X, (float)e.Bounds.Y);
-  graphics.Dispose();
   solidBrush.Dispose();
  }
 }
