@@ -100,9 +100,8 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
         {
             foreach (RecipeXMLWriter recipe in recipes)
             {
-                // True as soon as any recipe reports the name not usable; with no recipes it
-                // returns false.
-                if (!recipe.IsUsingColumnName(colName))
+                // True as soon as any recipe uses the name; with no recipes it returns false.
+                if (recipe.IsUsingColumnName(colName))
                 {
                     return true;
                 }
