@@ -326,6 +326,10 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 			DataTreeInputDataCache inputDataCache = keynoteDbManager.PrepareInputDataCache();
 			DataGraphGroupNode dataGraphGroupNode = treeViewKeynoteTree.ResetData(inputDataCache);
 			fingerprint = new FingerprintDataManager(keynoteDbManager).GetFingerprint(1);
+			if (editEventSink != null)
+			{
+				editEventSink.Fingerprint = fingerprint;
+			}
 			keynoteDbManager.Disconnect();
 			return dataGraphGroupNode != null;
 		}
