@@ -95,6 +95,13 @@ namespace Autodesk.ADT.AecDtlDbLib.DBAccess
             return command;
         }
 
+        /// <summary> Runs a statement with its parameters; returns the number of rows it changed. </summary>
+        protected internal int Execute(string sql, params object[] namesAndValues)
+        {
+            using (SqliteCommand command = CreateCommand(sql, namesAndValues))
+                return command.ExecuteNonQuery();
+        }
+
         /// <summary> The columns of a table with the type names they were made with. </summary>
         public ColumnDataContainer GetColumnInfo(string tableName)
         {
@@ -122,8 +129,7 @@ namespace Autodesk.ADT.AecDtlDbLib.DBAccess
                             continue;
                         if (!CheckDBObjectNameForBadCharacters(column.name) || !CheckDBObjectNameForBadCharacters(column.type))
                             return false;
-                        using (SqliteCommand command = CreateCommand($"ALTER TABLE \"{tableName}\" ADD COLUMN \"{column.name}\" {column.type}"))
-                            command.ExecuteNonQuery();
+                        Execute($"ALTER TABLE \"{tableName}\" ADD COLUMN \"{column.name}\" {column.type}");
                         columnNamesGenerated.Add(column.name);
                     }
                     transaction.Commit();

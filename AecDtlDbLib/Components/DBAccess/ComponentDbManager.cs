@@ -149,12 +149,6 @@ namespace Autodesk.ADT.AecDtlDbLib.Components.DBAccess
                 return command.ExecuteScalar() as string ?? columnName;
         }
 
-        internal int Execute(string sql, params object[] namesAndValues)
-        {
-            using (SqliteCommand command = CreateCommand(sql, namesAndValues))
-                return command.ExecuteNonQuery();
-        }
-
         private DtlObjectCollection Read(string sql, Func<SqliteDataReader, DtlObject> read, params object[] namesAndValues)
         {
             DtlObjectCollection objects = new DtlObjectCollection();

@@ -87,12 +87,6 @@ namespace Autodesk.ADT.AecDtlDbLib.Keynotes.DBAccess
             }
         }
 
-        private void Execute(string sql, params object[] namesAndValues)
-        {
-            using (SqliteCommand command = CreateCommand(sql, namesAndValues))
-                command.ExecuteNonQuery();
-        }
-
         private T ReadOne<T>(string sql, string name, string value, Func<SqliteDataReader, T> read) where T : class
         {
             using (SqliteCommand command = CreateCommand(sql, name, value?.Trim()))
