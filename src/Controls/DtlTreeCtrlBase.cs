@@ -31,6 +31,20 @@ internal abstract class DtlTreeCtrlBase : TreeView
   }
  }
 
+ /// <summary>
+ /// The caller reads the selection after a modal dialog closes. Mono destroys the handle then and
+ /// forgets the selected node, so it is set again once the handle is gone.
+ /// </summary>
+ protected override void WndProc(ref Message m)
+ {
+  TreeNode selectedNode = base.SelectedNode;
+  base.WndProc(ref m);
+  if (m.Msg == 0x0002 /* WM_DESTROY */ && !base.IsHandleCreated)
+  {
+   base.SelectedNode = selectedNode;
+  }
+ }
+
  protected abstract DtlLeafTreeNode CreateLeafNode(DataGraphLeafNode leaf);
 
  protected abstract DtlGroupTreeNode CreateGroupNode(DataGraphGroupNode group);
