@@ -60,7 +60,7 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
         }
 
         [Fact]
-        public void K1_a_group_is_picked_only_where_allowed_and_a_stub_group_as_its_keynote()
+        public void K1_K3_a_group_is_picked_only_where_allowed_and_a_stub_group_as_its_keynote()
         {
             using (var file = new TestDb("Keynotes", Data))
             {
@@ -68,9 +68,11 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                 Ui.Run(groups.ShowDialog, form => Ui.Click(form, "buttonOK"));
                 Assert.Equal("Walls", ((KeynoteGroup)groups.GetSelectedObject()).Name);
 
-                var keynotes = new AecKeynoteDialog(file.Path_, "Walls", Dbs(file.Path_), false);
+                var keynotes = new AecKeynoteDialog(file.Path_, "A1", Dbs(file.Path_), false);
                 Ui.Run(keynotes.ShowDialog, form =>
                 {
+                    Assert.Same(Node(form, "A1"), Tree(form).SelectedNode);
+                    Select(form, "Walls");
                     Assert.False(Ui.Find<Button>(form, "buttonOK").Enabled);
                     Select(form, "A1");
                     Assert.True(Ui.Find<Button>(form, "buttonOK").Enabled);

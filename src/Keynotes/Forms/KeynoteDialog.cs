@@ -282,12 +282,9 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 					return;
 				}
 				Keynote keynote = keynoteDbManager.GetKeynote(objectKey);
-				flag = keynote != null;
-				if (flag)
-				{
-					treeViewKeynoteTree.SetCurrentLeafNode(keynote.Id, null);
-				}
-				else
+				// A group's stub keynote has no node of its own, so its key selects the group.
+				flag = keynote != null && treeViewKeynoteTree.SetCurrentLeafNode(keynote.Id, null);
+				if (!flag)
 				{
 					KeynoteGroup keynoteGroup = keynoteDbManager.GetKeynoteGroup(objectKey);
 					flag = keynoteGroup != null;
