@@ -31,7 +31,7 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
             .Single(n => ((DtlTreeNodeBase)n).DataGraphNode.TaggedObject.LookupName == name);
 
         /// <summary> Selects a node as a click does: it becomes the selection, alone. </summary>
-        static void Select(Form form, string name)
+        internal static void Select(Form form, string name)
         {
             TreeNode node = Node(form, name);
             Tree(form).SelectedNode = node;

@@ -31,6 +31,13 @@ namespace AecDtlDb.Tests
             typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(comboBox, new object[] { EventArgs.Empty });
         }
 
+        /// <summary> Answers a file dialog with the given path. </summary>
+        public static Action<Form> ChooseFile(string path) => form =>
+        {
+            form.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            form.Controls.OfType<Button>().Single(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+        };
+
         /// <summary> Answers a message box, or any dialog, with the given result. </summary>
         public static Action<Form> Answer(DialogResult result) => form => form.DialogResult = result;
 
