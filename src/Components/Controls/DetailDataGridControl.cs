@@ -7,7 +7,9 @@ using Autodesk.ADT.AecDtlDbLib.Components;
 using Component = Autodesk.ADT.AecDtlDbLib.Components.Component;
 using Autodesk.ADT.AecDtlDbLib.Components.Data;
 using Autodesk.ADT.AecDtlDbLib.Components.DBAccess;
+using Autodesk.ADT.AecDtlDbLib.Data;
 using Autodesk.ADT.AecDtlDbLib.Keynotes.DBAccess;
+using Autodesk.ADT.AecDtlDbUI.Components.Forms;
 
 namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
 {
@@ -267,6 +269,57 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
             File.Copy(files[0], fileName, true);
             DragDropManager.DoPostDragDrop(this, fileName);
             dataGridRowSelected?.Invoke(currentTableID, CurrentRowID);
+        }
+
+        /// <summary> In edit mode a right click on a column header offers a new column or the column's display name. </summary>
+        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+        {
+            base.OnColumnHeaderMouseClick(e);
+            if (e.Button != MouseButtons.Right || ReadOnly || table == null)
+                return;
+            ComponentStringResourceManager resourceManager = new ComponentStringResourceManager();
+            ContextMenuStrip contextMenu = new ContextMenuStrip();
+            contextMenu.Items.Add(resourceManager.GetString("NewColumn"), null, (sender, args) => AddColumn());
+            contextMenu.Items.Add(resourceManager.GetString("Edit"), null, (sender, args) => EditColumn(e.ColumnIndex));
+            contextMenu.Show(this, PointToClient(MousePosition));
+        }
+
+        /// <summary> Appends the column NewColumnForm defines to the size table, with its display name. </summary>
+        public void AddColumn()
+        {
+            if (AskToSaveData(true) == SaveDataAction.Cancel)
+                return;
+            NewColumnForm form = new NewColumnForm();
+            System.Collections.Specialized.StringCollection displayNames = new System.Collections.Specialized.StringCollection();
+            foreach (DataGridViewColumn column in Columns)
+                displayNames.Add(column.HeaderText);
+            form.ColumnDisplayNames = displayNames;
+            if (form.ShowDialog(FindForm()) != DialogResult.OK)
+                return;
+            ColumnDataContainer newColumns = new ColumnDataContainer();
+            newColumns.Add(new TableColumnInfo(form.ColumnName, form.ColumnType, true));
+            ComponentDbManager db = new ComponentDbManager(dataBasePath);
+            if (db.EstablishConnection() == null)
+                return;
+            if (db.AppendColumns(tableName, newColumns, new System.Collections.Specialized.StringCollection()))
+                db.SetColumnDisplayData(currentTableID, form.ColumnName, form.ColumnDisplayName);
+            db.Disconnect();
+            DisplayTable(currentTableID);
+        }
+
+        /// <summary> Changes a column's display name through EditColumnForm. </summary>
+        public void EditColumn(int columnIndex)
+        {
+            DataGridViewColumn column = Columns[columnIndex];
+            EditColumnForm form = new EditColumnForm(column.DataPropertyName, column.HeaderText);
+            if (form.ShowDialog(FindForm()) != DialogResult.OK)
+                return;
+            ComponentDbManager db = new ComponentDbManager(dataBasePath);
+            if (db.EstablishConnection() == null)
+                return;
+            if (db.SetColumnDisplayData(currentTableID, form.ColumnGlobalName, form.ColumnDisplayName))
+                column.HeaderText = form.ColumnDisplayName;
+            db.Disconnect();
         }
 
         private bool IsKeynoteColumn(int columnIndex) =>
