@@ -59,14 +59,17 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
             {
                 component.Name = "Stamp";
                 component.TableName = $"Stamp_{component.Id}";
-                return RunEditComponentWizard(fingerprint, manager, ref component);
+                return Run(manager, component, "BLOCK", "Stamped");
             }
 
-            public bool RunEditComponentWizard(DtlFingerprint fingerprint, XMLManager manager, ref Component component)
+            public bool RunEditComponentWizard(DtlFingerprint fingerprint, XMLManager manager, ref Component component) =>
+                Run(manager, component, "SYMBOL", "Restamped");
+
+            static bool Run(XMLManager manager, Component component, string blockField, string description)
             {
-                manager.AddRecipe(new StampXMLWriter { HasBlockField = true, BlockField = "BLOCK", HasBlockScaleField = true, BlockScaleField = "SCALE" });
+                manager.AddRecipe(new StampXMLWriter { HasBlockField = true, BlockField = blockField, HasBlockScaleField = true, BlockScaleField = "SCALE" });
                 manager.UpdateColumnMap();
-                component.Description = "Stamped";
+                component.Description = description;
                 return true;
             }
         }
@@ -145,6 +148,105 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                     Assert.False(Ui.Find<Button>(form, "toggleButtonEditModeSwitch").Enabled);
                     Ui.Click(form, "buttonClose");
                 });
+            }
+        }
+
+        [Fact]
+        public void C6_C7_C10_groups_are_added_and_edited_without_duplicate_names_and_the_fingerprint_is_edited()
+        {
+            using (var file = new TestDb("Components", Data))
+            {
+                Ui.Run(Manager(file).ShowDialog,
+                    form =>
+                    {
+                        EditMode(form);
+                        Tree(form).SelectedNode = Tree(form).Nodes[0];
+                        Ui.Click(form, "buttonNewGroup");
+                    },
+                    group =>
+                    {
+                        Ui.Find<ComboBox>(group, "comboBoxPathKey").SelectedIndex = 1;
+                        Ui.Type(group, "textBoxName", "Timber");
+                        Ui.Type(group, "textBoxFilterKeywords", "wood");
+                        Ui.Click(group, "buttonOK");
+                    },
+                    form =>
+                    {
+                        Select(form, "Timber");
+                        Ui.Click(form, "buttonEdit");
+                    },
+                    group =>
+                    {
+                        Ui.Type(group, "textBoxName", "Steel");
+                        Ui.Click(group, "buttonOK");
+                    },
+                    Ui.Answer(DialogResult.OK),
+                    group =>
+                    {
+                        Ui.Type(group, "textBoxName", "Timbers");
+                        Ui.Click(group, "buttonOK");
+                    },
+                    form =>
+                    {
+                        Tree(form).SelectedNode = Tree(form).Nodes[0];
+                        Ui.Click(form, "buttonEdit");
+                    },
+                    fingerprint =>
+                    {
+                        Ui.Type(fingerprint, "textBoxDisplayName", "Office parts");
+                        Ui.Click(fingerprint, "buttonOK");
+                    },
+                    form => Ui.Click(form, "buttonClose"));
+                Assert.Equal("wood", Scalar(file, "SELECT SearchKey FROM ComponentGroups WHERE Name = 'Timbers' AND ParentGroupId = 0 AND Id = 100004 AND PathKey = 'STL'"));
+                Assert.Equal(1L, Scalar(file, "SELECT count(*) FROM ComponentGroups WHERE Name = 'Steel'"));
+                Assert.Equal("Office parts", Scalar(file, "SELECT DisplayName FROM Fingerprint"));
+            }
+        }
+
+        [Fact]
+        public void C8_C9_a_component_is_added_and_edited_through_the_wizard()
+        {
+            using (var file = new TestDb("Components", Data))
+            {
+                Ui.Run(Manager(file).ShowDialog, form =>
+                {
+                    EditMode(form);
+                    Select(form, "Blocks");
+                    Ui.Click(form, "buttonNewComponent");
+                    Select(form, "Stamp");
+                    Ui.Click(form, "buttonEdit");
+                    Ui.Click(form, "buttonClose");
+                });
+                Assert.Equal("Restamped", Scalar(file, "SELECT Description FROM Components WHERE Id = 100003 AND ParentGroupId = 100002 AND TableName = 'Stamp_100003'"));
+                Assert.Equal("ID,DESCRIPTION,KEYNOTE,BLOCK,SCALE,SYMBOL", Scalar(file, "SELECT group_concat(name) FROM pragma_table_info('Stamp_100003')"));
+            }
+        }
+
+        [Fact]
+        public void C11_C12_a_component_moves_across_path_keys_after_asking_and_a_group_is_deleted_with_everything_under_it()
+        {
+            using (var file = new TestDb("Components", Data))
+            {
+                Ui.Run(Manager(file).ShowDialog,
+                    form =>
+                    {
+                        EditMode(form);
+                        Select(form, "Block");
+                        Tree(form).RaiseCutEvent();
+                        Select(form, "Steel");
+                        Tree(form).RaisePasteEvent();
+                    },
+                    Ui.Answer(DialogResult.Yes),
+                    form =>
+                    {
+                        Select(form, "Masonry");
+                        Ui.Click(form, "buttonDelete");
+                    },
+                    Ui.Answer(DialogResult.Yes),
+                    form => Ui.Click(form, "buttonClose"));
+                Assert.Equal(100003L, Scalar(file, "SELECT ParentGroupId FROM Components WHERE Name = 'Block'"));
+                Assert.Equal("Steel", Scalar(file, "SELECT group_concat(Name) FROM ComponentGroups"));
+                Assert.Equal("Block_100002", Scalar(file, "SELECT group_concat(name) FROM sqlite_master WHERE type = 'table' AND name LIKE '%_1000%'"));
             }
         }
     }
