@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -247,6 +248,137 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                 Assert.Equal(100003L, Scalar(file, "SELECT ParentGroupId FROM Components WHERE Name = 'Block'"));
                 Assert.Equal("Steel", Scalar(file, "SELECT group_concat(Name) FROM ComponentGroups"));
                 Assert.Equal("Block_100002", Scalar(file, "SELECT group_concat(name) FROM sqlite_master WHERE type = 'table' AND name LIKE '%_1000%'"));
+            }
+        }
+
+        static DataRowView Row(Form form, int index) => (DataRowView)Grid(form).Rows[index].DataBoundItem;
+
+        [Fact]
+        public void C13_size_rows_are_edited_and_leaving_asks_to_save_discard_or_stay()
+        {
+            using (var file = new TestDb("Components", Data))
+            {
+                Ui.Run(Manager(file).ShowDialog,
+                    form =>
+                    {
+                        EditMode(form);
+                        Select(form, "Brick");
+                        Row(form, 0)["DESCRIPTION"] = "Discarded";
+                        Select(form, "Block");
+                    },
+                    Ui.Answer(DialogResult.Cancel),
+                    form =>
+                    {
+                        Assert.Equal(100001, Grid(form).CurrentTableID);
+                        Select(form, "Block");
+                    },
+                    Ui.Answer(DialogResult.No),
+                    form =>
+                    {
+                        Assert.Equal(100002, Grid(form).CurrentTableID);
+                        Select(form, "Brick");
+                        Assert.Equal("Small", Row(form, 0)["DESCRIPTION"]);
+                        Row(form, 0)["DESCRIPTION"] = "Tiny";
+                        Row(form, 1).Delete();
+                        ((DataTable)Grid(form).DataSource).Rows.Add(3, "Huge", "");
+                        EditMode(form);
+                    },
+                    Ui.Answer(DialogResult.Yes),
+                    form => Ui.Click(form, "buttonClose"));
+                Assert.Equal("1 Tiny,3 Huge", Scalar(file, "SELECT group_concat(ID || ' ' || DESCRIPTION) FROM (SELECT * FROM Brick_100001 ORDER BY ID)"));
+            }
+        }
+
+        [Fact]
+        public void C14_a_column_is_added_and_a_display_name_changed()
+        {
+            using (var file = new TestDb("Components", Data))
+            {
+                Ui.Run(Manager(file).ShowDialog,
+                    form =>
+                    {
+                        EditMode(form);
+                        Select(form, "Brick");
+                        Grid(form).AddColumn();
+                    },
+                    column =>
+                    {
+                        Ui.Find<ComboBox>(column, "comboBoxFieldType").SelectedIndex = 3;
+                        Ui.Type(column, "textBoxFieldName", "WIDTH");
+                        Ui.Type(column, "textBoxDisplayName", "Width");
+                        Ui.Click(column, "buttonOK");
+                    },
+                    form => Grid(form).EditColumn(Grid(form).Columns["DESCRIPTION"].Index),
+                    column =>
+                    {
+                        Ui.Type(column, "textBoxDisplayName", "Size");
+                        Ui.Click(column, "buttonOK");
+                    },
+                    form =>
+                    {
+                        Assert.Equal("Width", Grid(form).Columns["WIDTH"].HeaderText);
+                        Assert.Equal("Size", Grid(form).Columns["DESCRIPTION"].HeaderText);
+                        Ui.Click(form, "buttonClose");
+                    });
+                Assert.Equal("DBTYPE_R8", Scalar(file, "SELECT type FROM pragma_table_info('Brick_100001') WHERE name = 'WIDTH'"));
+                Assert.Equal("DESCRIPTION Size,WIDTH Width", Scalar(file, "SELECT group_concat(ColumnName || ' ' || DisplayName) FROM (SELECT * FROM ColumnDisplayNames WHERE ComponentId = 100001 ORDER BY ColumnName)"));
+            }
+        }
+
+        [Fact]
+        public void C15_a_keynote_cell_shows_its_note_and_is_edited_through_the_keynote_dialog()
+        {
+            using (var file = new TestDb("Components", Data))
+            using (var keynotes = new TestDb("Keynotes", "INSERT INTO Keynotes VALUES (1, 0, 'W1', 'Brick'), (2, 0, 'W2', 'Stud');"))
+            {
+                var manager = Manager(file);
+                manager.KeynoteDBList = Dbs(keynotes.Path_);
+                Ui.Run(manager.ShowDialog,
+                    form =>
+                    {
+                        EditMode(form);
+                        Select(form, "Brick");
+                        DataGridViewCell cell = Grid(form).Rows[0].Cells["KEYNOTE"];
+                        Assert.Equal("W1", cell.FormattedValue);
+                        Assert.Equal("Brick", cell.ToolTipText);
+                        Grid(form).CurrentCell = cell;
+                        Grid(form).KeynoteSelector.GridCellContextMenu.Items[0].PerformClick();
+                    },
+                    dialog =>
+                    {
+                        KeynoteDialogTests.Select(dialog, "W2");
+                        Ui.Click(dialog, "buttonOK");
+                    },
+                    form => EditMode(form),
+                    Ui.Answer(DialogResult.Yes),
+                    form => Ui.Click(form, "buttonClose"));
+                Assert.Equal("W2", Scalar(file, "SELECT KEYNOTE FROM Brick_100001 WHERE ID = 1"));
+            }
+        }
+
+        [Fact]
+        public void C16_an_image_dropped_on_a_size_row_is_stored_by_the_host_and_shown()
+        {
+            using (var file = new TestDb("Components", Data))
+            {
+                string image = Path.Combine(file.Folder, "photo.png");
+                new Bitmap(4, 4).Save(image);
+                var images = new Images();
+                var manager = Manager(file);
+                manager.DragDropManager = images;
+                Ui.Run(manager.ShowDialog, form =>
+                {
+                    Select(form, "Brick");
+                    DetailDataGridControl grid = Grid(form);
+                    Rectangle row = grid.GetRowDisplayRectangle(1, false);
+                    Point drop = grid.PointToScreen(new Point(row.X + row.Width / 2, row.Y + row.Height / 2));
+                    typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid,
+                        new object[] { new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { image }), 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+                    Assert.NotNull(Ui.Find<PictureBox>(form, "imageBoxDetailImage").Image);
+                    Ui.Click(form, "buttonClose");
+                });
+                Assert.Equal(Path.Combine(file.Folder, "component_100001_2.png"), images.Dropped);
+                Assert.True(File.Exists(images.Dropped));
             }
         }
     }

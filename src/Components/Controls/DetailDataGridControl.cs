@@ -106,7 +106,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         /// <summary> Asks whether to save the table's edits: Yes saves them, No drops them. </summary>
         public SaveDataAction AskToSaveData(bool cancelable)
         {
-            EndEdit();
+            EndRowEdit();
             if (!HasChanges)
                 return SaveDataAction.Save;
             DialogResult answer = new ComponentMessageBox().ShowMessageBox(FindForm(), null, "ConfirmSaveSizeTableChanges", [tableName],
@@ -171,7 +171,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         /// <summary> Writes the added, edited and deleted rows to the size table in one transaction. </summary>
         public bool SaveData()
         {
-            EndEdit();
+            EndRowEdit();
             ComponentDbManager db = new ComponentDbManager(dataBasePath);
             if (table == null || db.EstablishConnection() == null)
                 return false;
@@ -320,6 +320,14 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
             if (db.SetColumnDisplayData(currentTableID, form.ColumnGlobalName, form.ColumnDisplayName))
                 column.HeaderText = form.ColumnDisplayName;
             db.Disconnect();
+        }
+
+        /// <summary> Ends the cell and the row being edited, so their values count as changes. </summary>
+        private void EndRowEdit()
+        {
+            EndEdit();
+            if (table != null)
+                BindingContext[table].EndCurrentEdit();
         }
 
         private bool IsKeynoteColumn(int columnIndex) =>
