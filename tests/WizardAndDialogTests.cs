@@ -1,12 +1,17 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Drawing;
+using System.Windows.Forms;
 using Autodesk.ADT.AecDtlDbLib.Data;
 using Autodesk.ADT.AecDtlDbUI.ComponentWizard;
+using Autodesk.ADT.AecDtlDbUI.ComponentWizard.Form;
 using Autodesk.ADT.AecDtlDbUI.Forms;
 using Xunit;
 
 namespace AecDtlDb.Tests
 {
+    [Collection("UI")]
     public class WizardAndDialogTests
     {
         static XMLManager StampManager()
@@ -115,6 +120,96 @@ namespace AecDtlDb.Tests
             {
                 Environment.SetEnvironmentVariable("AEC_HELP_LOG", null);
                 File.Delete(log);
+            }
+        }
+
+        [Fact]
+        public void W2_views_are_added_and_renamed_with_unique_names_and_deleted_after_asking()
+        {
+            XMLManager manager = new XMLManager();
+            manager.AddRecipe(new StampXMLWriter { ViewName = "Plan", HasBlockField = true, BlockField = "BLOCK" });
+            string first = "Plan";
+            string added = null, renamed = null;
+            Ui.Run(() => { added = manager.AddView(first); return DialogResult.OK; }, Ui.Answer(DialogResult.OK));
+            Ui.Run(() => { renamed = manager.RenameView(added); return DialogResult.OK; },
+                view =>
+                {
+                    Ui.Type(view, "NewViewName", first.ToLower());
+                    Ui.Click(view, "buttonOK");
+                },
+                Ui.Answer(DialogResult.OK),
+                view =>
+                {
+                    Ui.Type(view, "NewViewName", " Section ");
+                    Ui.Click(view, "buttonOK");
+                });
+            Assert.Equal("Section", renamed);
+            Assert.Equal(new[] { first, "Section" }, manager.GetAllViewNames().Cast<string>());
+            Assert.Equal("BLOCK", manager.GetStampRecipe("Section").BlockField);
+
+            bool deleted = true;
+            Ui.Run(() => { deleted = manager.DeleteRecipe("Section", true); return DialogResult.OK; }, Ui.Answer(DialogResult.No));
+            Assert.False(deleted);
+            Ui.Run(() => { deleted = manager.DeleteRecipe("Section", true); return DialogResult.OK; }, Ui.Answer(DialogResult.Yes));
+            Assert.True(deleted);
+            Assert.False(manager.HasRecipe("Section"));
+        }
+
+        static string ImageFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "aecimages-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            foreach (string name in new[] { "wall2.png", "door.png" })
+                new Bitmap(4, 4).Save(Path.Combine(folder, name));
+            File.WriteAllText(Path.Combine(folder, "readme.txt"), "not an image");
+            return folder;
+        }
+
+        [Fact]
+        public void W6_an_image_is_picked_from_the_folder_starting_at_the_given_name()
+        {
+            string folder = ImageFolder();
+            try
+            {
+                var picker = new AecSelectImageFile(folder, "wall");
+                Ui.Run(picker.ShowDialog, form =>
+                {
+                    ListBox files = Ui.Find<ListBox>(form, "listBoxFileNames");
+                    Assert.Equal(new[] { "door.png", "wall2.png" }, files.Items.Cast<string>().OrderBy(f => f));
+                    Assert.Equal("wall2.png", files.SelectedItem);
+                    files.SelectedItem = "door.png";
+                    Ui.Click(form, "buttonOK");
+                });
+                Assert.Equal("door.png", picker.SelectedFileName);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void S1_a_dialog_reopens_where_it_was_closed()
+        {
+            string folder = ImageFolder();
+            try
+            {
+                new Autodesk.ADT.AecDtlDbUI.Components.Forms.AecComponentManagerForm("Test", "none.db", 0, 0, new System.Collections.Specialized.StringCollection(), true, null);
+                Rectangle closedAt = new Rectangle(37 + DateTime.Now.Second, 41, 520, 430);
+                Ui.Run(new AecSelectImageFile(folder, "").ShowDialog, form =>
+                {
+                    form.Bounds = closedAt;
+                    Ui.Click(form, "buttonCancel");
+                });
+                Ui.Run(new AecSelectImageFile(folder, "").ShowDialog, form =>
+                {
+                    Assert.Equal(closedAt, form.Bounds);
+                    Ui.Click(form, "buttonCancel");
+                });
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
     }
