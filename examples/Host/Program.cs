@@ -80,12 +80,12 @@ Host components DB [DB...] [--select] [--table ID --row ID] [--keynotes KDB...] 
             Console.WriteLine("renamed: " + manager.RenameView(rename));
         if (Option(args, "--delete") is string delete)
             Console.WriteLine("deleted: " + manager.DeleteRecipe(delete, true));
+        manager.SetExistingColumnInfo(new ColumnDataContainer());
         if (Option(args, "--column") is string column)
         {
             string format = args[Array.IndexOf(args, "--column") + 2];
             Console.WriteLine($"column {column} {format}: valid {manager.IsColumnNameValid(column, format)}, in use {manager.IsUsingColumnName(column)}");
         }
-        manager.SetExistingColumnInfo(new ColumnDataContainer());
         manager.UpdateColumnMap();
         foreach (TableColumnInfo added in manager.GetWizardAddedColumns().TableColumnInfo)
             Console.WriteLine($"wizard-added column: {added.name} {added.type}");
