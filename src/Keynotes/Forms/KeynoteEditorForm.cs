@@ -37,6 +37,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 			KeynoteStringResourceManager resourceManager = new KeynoteStringResourceManager();
 			Text = resourceManager.GetString("KeynoteEditorKeynoteEditorApplicationName");
 			comboBoxCurrentDatabase.BrowseString = resourceManager.GetString("BrowseForDatabase");
+			comboBoxCurrentDatabase.Init(databaseList, string.Empty, addBrowseItem: true);
 			editEventSink = new KeynoteEditEventSink(this, treeViewKeynoteTree, null);
 			editEventSink.SetKeynoteTreeEditEventHandlers();
 			editEventSink.figerprintDataChanged += OnFingerprintDataChanged;
