@@ -27,8 +27,9 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
 
         internal static KeynoteTreeControl Tree(Form form) => Ui.Find<KeynoteTreeControl>(form, "treeViewKeynoteTree");
 
+        /// <summary> The first node of that name: a group before the stub keynote in it. </summary>
         internal static TreeNode Node(Form form, string name) => Ui.Nodes(Tree(form).Nodes)
-            .Single(n => ((DtlTreeNodeBase)n).DataGraphNode.TaggedObject.LookupName == name);
+            .First(n => ((DtlTreeNodeBase)n).DataGraphNode.TaggedObject.LookupName == name);
 
         /// <summary> Selects a node as a click does: it becomes the selection, alone. </summary>
         internal static void Select(Form form, string name)
@@ -182,7 +183,7 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                     {
                         Select(form, "I1");
                         Tree(form).RaiseCutEvent();
-                        Select(form, "Roofs");
+                        Select(form, "A1");
                         Tree(form).RaisePasteEvent();
                         Select(form, "Inner");
                         Ui.Click(form, "buttonDelete");
@@ -207,13 +208,14 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                 Assert.Equal("Roof notes", file.Scalar("SELECT Description FROM KeynoteGroups WHERE Name = 'Roofs'"));
                 Assert.Equal("W3,W4,W5", file.Scalar("SELECT group_concat(Key) FROM (SELECT Key FROM Keynotes WHERE ParentGroupId = 1 AND Key > 'W2' ORDER BY Key)"));
                 Assert.Equal("Stud, edited", file.Scalar("SELECT Note FROM Keynotes WHERE Key = 'W2'"));
-                Assert.Equal("I1,R1", file.Scalar("SELECT group_concat(k.Key) FROM (SELECT Key, ParentGroupId FROM Keynotes ORDER BY Key) k JOIN KeynoteGroups g ON g.Id = k.ParentGroupId WHERE g.Name = 'Roofs'"));
+                Assert.Equal("R1", file.Scalar("SELECT group_concat(k.Key) FROM Keynotes k JOIN KeynoteGroups g ON g.Id = k.ParentGroupId WHERE g.Name = 'Roofs'"));
+                Assert.Equal("A1,I1", file.Scalar("SELECT group_concat(Key) FROM (SELECT Key FROM Keynotes WHERE ParentGroupId = 2 ORDER BY Key)"));
                 Assert.Equal(0, Count(file, "SELECT count(*) FROM KeynoteGroups WHERE Name = 'Inner'"));
             }
         }
 
         [Fact]
-        public void K6_closing_with_unsaved_edits_asks_and_a_read_only_file_offers_no_editor()
+        public void K6_edits_in_the_filtered_tree_are_kept_or_dropped_as_answered_on_close_and_a_read_only_file_offers_no_editor()
         {
             using (var file = new TestDb("Keynotes", Data))
             {
@@ -222,9 +224,22 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                     form =>
                     {
                         Ui.Click(form, "buttonDialogMode");
-                        Ui.Click(form, "buttonDelete");
+                        FilterTextBox filter = Ui.Find<FilterTextBox>(form, "textBoxFilter");
+                        filter.Text = "W";
+                        filter.filterChanged(filter.Text);
+                        Select(form, "W1");
+                        Tree(form).RaiseCutEvent();
+                        Tree(form).SelectedNode = Tree(form).Nodes[0];
+                        Tree(form).RaisePasteEvent();
+                        Assert.Same(Tree(form).Nodes[0], Node(form, "W1").Parent);
+                        Select(form, "Walls");
+                        Ui.Click(form, "buttonNewKeynote");
                     },
-                    Ui.Answer(DialogResult.Yes),
+                    keynote =>
+                    {
+                        Ui.Type(keynote, "textBoxKey", "W3");
+                        Ui.Click(keynote, "buttonOK");
+                    },
                     form => Ui.Click(form, "buttonCancel"),
                     Ui.Answer(DialogResult.Cancel),
                     form =>
@@ -233,7 +248,8 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                         Ui.Click(form, "buttonCancel");
                     },
                     Ui.Answer(DialogResult.No));
-                Assert.Equal(1, Count(file, "SELECT count(*) FROM Keynotes WHERE Key = 'W1'"));
+                Assert.Equal(1, Count(file, "SELECT count(*) FROM Keynotes WHERE Key = 'W1' AND ParentGroupId = 1"));
+                Assert.Equal(0, Count(file, "SELECT count(*) FROM Keynotes WHERE Key = 'W3'"));
 
                 File.SetAttributes(file.Path_, FileAttributes.ReadOnly);
                 var readOnly = new AecKeynoteDialog(file.Path_, "W1", Dbs(file.Path_));

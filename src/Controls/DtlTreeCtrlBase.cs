@@ -250,8 +250,9 @@ internal abstract class DtlTreeCtrlBase : TreeView
      break;
     }
    }
-   // Inserts at the index the graph gave, keeping tree order equal to graph order.
-   targetGroupTreeNode.Nodes.Insert(num, treeNode);
+   // Inserts at the index the graph gave, keeping tree order equal to graph order. Nodes the tree
+   // hides make the graph's index run past the tree's, which Mono does not clamp as Windows does.
+   targetGroupTreeNode.Nodes.Insert(Math.Min(num, targetGroupTreeNode.Nodes.Count), treeNode);
    base.SelectedNode = treeNode;
    treeNode.EnsureVisible();
   }
