@@ -11,7 +11,6 @@ using Autodesk.ADT.AecDtlDbUI.Components;
 using Autodesk.ADT.AecDtlDbUI.ComponentWizard;
 using Autodesk.ADT.AecDtlDbUI.Components.Controls;
 using Autodesk.ADT.AecDtlDbUI.Components.Forms;
-using Autodesk.ADT.AecDtlDbUI.Controls;
 using Xunit;
 using static AecDtlDb.Tests.KeynoteDialogTests;
 
@@ -84,8 +83,8 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
 
         static ComponentTreeControl Tree(Form form) => Ui.Find<ComponentTreeControl>(form, "treeViewDetailTree");
         static DetailDataGridControl Grid(Form form) => Ui.Find<DetailDataGridControl>(form, "dataGridSizeTable");
-        static TreeNode Node(Form form, string name) => Ui.Nodes(Tree(form).Nodes).Single(n => ((DtlTreeNodeBase)n).DataGraphNode.TaggedObject.LookupName == name);
-        static void Select(Form form, string name) => Tree(form).SelectedNode = Node(form, name);
+        static TreeNode Node(Form form, string name) => Ui.Node(Tree(form), name);
+        static void Select(Form form, string name) => Ui.Select(Tree(form), name);
         static void EditMode(Form form) => Ui.Click(form, "toggleButtonEditModeSwitch");
         static object Scalar(TestDb file, string sql) => file.Scalar(sql);
 
@@ -125,10 +124,8 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                     Assert.Equal(2, Grid(form).RowDataCount);
                     Assert.NotNull(Ui.Find<PictureBox>(form, "imageBoxDetailImage").Image);
 
-                    FilterTextBox filter = Ui.Find<FilterTextBox>(form, "textBoxFilterString");
-                    filter.Text = "block";
-                    filter.filterChanged(filter.Text);
-                    Assert.Equal(new[] { "Masonry", "Blocks", "Block" }, Ui.Nodes(Tree(form).Nodes[0].Nodes).Select(n => ((DtlTreeNodeBase)n).DataGraphNode.TaggedObject.LookupName));
+                    Ui.Filter(form, "textBoxFilterString", "block");
+                    Assert.Equal(new[] { "Masonry", "Blocks", "Block" }, Ui.Nodes(Tree(form).Nodes[0].Nodes).Select(Ui.Name));
 
                     Ui.Commit(Ui.Find<ComboBox>(form, "comboBoxCurrentDatabase"), 1);
                     Assert.NotNull(Node(form, "Beam"));

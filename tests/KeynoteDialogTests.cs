@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.ADT.AecDtlDbLib.Data;
 using Autodesk.ADT.AecDtlDbLib.Keynotes;
-using Autodesk.ADT.AecDtlDbUI.Controls;
 using Autodesk.ADT.AecDtlDbUI.Keynotes.Controls;
 using Autodesk.ADT.AecDtlDbUI.Keynotes.Forms;
 using Xunit;
@@ -27,18 +26,9 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
 
         internal static KeynoteTreeControl Tree(Form form) => Ui.Find<KeynoteTreeControl>(form, "treeViewKeynoteTree");
 
-        /// <summary> The first node of that name: a group before the stub keynote in it. </summary>
-        internal static TreeNode Node(Form form, string name) => Ui.Nodes(Tree(form).Nodes)
-            .First(n => ((DtlTreeNodeBase)n).DataGraphNode.TaggedObject.LookupName == name);
+        internal static TreeNode Node(Form form, string name) => Ui.Node(Tree(form), name);
 
-        /// <summary> Selects a node as a click does: it becomes the selection, alone. </summary>
-        internal static void Select(Form form, string name)
-        {
-            TreeNode node = Node(form, name);
-            Tree(form).SelectedNode = node;
-            Tree(form).SelectedNodes?.Clear();
-            Tree(form).SelectedNodes?.Add(node);
-        }
+        internal static void Select(Form form, string name) => Ui.Select(Tree(form), name);
 
         static int Count(TestDb file, string sql) => System.Convert.ToInt32(file.Scalar(sql));
 
@@ -110,10 +100,8 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                 Ui.Run(dialog.ShowDialog,
                     form =>
                     {
-                        FilterTextBox filter = Ui.Find<FilterTextBox>(form, "textBoxFilter");
-                        filter.Text = "inner";
-                        filter.filterChanged(filter.Text);
-                        Assert.Equal(new[] { "I1", "Inner", "Walls" }, Ui.Nodes(Tree(form).Nodes).Skip(1).Select(n => ((DtlTreeNodeBase)n).DataGraphNode.TaggedObject.LookupName).OrderBy(n => n));
+                        Ui.Filter(form, "textBoxFilter", "inner");
+                        Assert.Equal(new[] { "I1", "Inner", "Walls" }, Ui.Nodes(Tree(form).Nodes).Skip(1).Select(Ui.Name).OrderBy(n => n));
                         Ui.Click(form, "buttonFilter");
                         Assert.Equal(7, Ui.Nodes(Tree(form).Nodes).Count());
                         Ui.Click(form, "buttonDialogMode");
@@ -224,9 +212,7 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                     form =>
                     {
                         Ui.Click(form, "buttonDialogMode");
-                        FilterTextBox filter = Ui.Find<FilterTextBox>(form, "textBoxFilter");
-                        filter.Text = "W";
-                        filter.filterChanged(filter.Text);
+                        Ui.Filter(form, "textBoxFilter", "W");
                         Select(form, "W1");
                         Tree(form).RaiseCutEvent();
                         Tree(form).SelectedNode = Tree(form).Nodes[0];

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Autodesk.ADT.AecDtlDbUI.Controls;
 using Xunit;
 
 namespace AecDtlDb.Tests
@@ -23,6 +24,29 @@ namespace AecDtlDb.Tests
         /// <summary> Every node of a tree, depth first. </summary>
         public static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes) =>
             nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+
+        /// <summary> The name of the object a tree node stands for. </summary>
+        public static string Name(TreeNode node) => ((DtlTreeNodeBase)node).DataGraphNode.TaggedObject.LookupName;
+
+        /// <summary> The first node of that name: a group before the stub keynote in it. </summary>
+        public static TreeNode Node(TreeView tree, string name) => Nodes(tree.Nodes).First(n => Name(n) == name);
+
+        /// <summary> Selects a node as a click does: it becomes the selection, alone. </summary>
+        public static void Select(DtlTreeViewCtrlBase tree, string name)
+        {
+            TreeNode node = Node(tree, name);
+            tree.SelectedNode = node;
+            tree.SelectedNodes?.Clear();
+            tree.SelectedNodes?.Add(node);
+        }
+
+        /// <summary> Types a filter and applies it as Enter does. </summary>
+        public static void Filter(Form form, string textBox, string text)
+        {
+            FilterTextBox filter = Find<FilterTextBox>(form, textBox);
+            filter.Text = text;
+            filter.filterChanged(filter.Text);
+        }
 
         /// <summary> Picks a combo box entry as the user does, so the control's commit handling runs. </summary>
         public static void Commit(ComboBox comboBox, int index)
