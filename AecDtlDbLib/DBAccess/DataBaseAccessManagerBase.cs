@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Autodesk.ADT.AecDtlDbLib.Data;
 using Microsoft.Data.Sqlite;
 
@@ -115,23 +117,14 @@ namespace Autodesk.ADT.AecDtlDbLib.DBAccess
             return columns;
         }
 
-        /// <summary> Adds the columns the table lacks, in one transaction, and lists the names it added. </summary>
-        public bool AppendColumns(string tableName, ColumnDataContainer newColumns, StringCollection columnNamesGenerated)
+        /// <summary> Runs the work in one transaction: all of it is written, or nothing when a statement fails. </summary>
+        protected internal bool ExecuteInTransaction(Action work)
         {
-            ColumnDataContainer existing = GetColumnInfo(tableName);
             try
             {
                 using (SqliteTransaction transaction = Connection.BeginTransaction())
                 {
-                    foreach (TableColumnInfo column in newColumns.TableColumnInfo)
-                    {
-                        if (existing.ContainsKey(column.name))
-                            continue;
-                        if (!CheckDBObjectNameForBadCharacters(column.name) || !CheckDBObjectNameForBadCharacters(column.type))
-                            return false;
-                        Execute($"ALTER TABLE \"{tableName}\" ADD COLUMN \"{column.name}\" {column.type}");
-                        columnNamesGenerated.Add(column.name);
-                    }
+                    work();
                     transaction.Commit();
                 }
                 return true;
@@ -139,9 +132,28 @@ namespace Autodesk.ADT.AecDtlDbLib.DBAccess
             catch (SqliteException ex)
             {
                 HandleException(ex);
-                columnNamesGenerated.Clear();
                 return false;
             }
+        }
+
+        /// <summary> Adds the columns the table lacks, in one transaction, and lists the names it added. </summary>
+        public bool AppendColumns(string tableName, ColumnDataContainer newColumns, StringCollection columnNamesGenerated)
+        {
+            ColumnDataContainer existing = GetColumnInfo(tableName);
+            List<TableColumnInfo> missing = newColumns.TableColumnInfo.Where(column => !existing.ContainsKey(column.name)).ToList();
+            if (missing.Any(column => !CheckDBObjectNameForBadCharacters(column.name) || !CheckDBObjectNameForBadCharacters(column.type)))
+                return false;
+            bool appended = ExecuteInTransaction(() =>
+            {
+                foreach (TableColumnInfo column in missing)
+                {
+                    Execute($"ALTER TABLE \"{tableName}\" ADD COLUMN \"{column.name}\" {column.type}");
+                    columnNamesGenerated.Add(column.name);
+                }
+            });
+            if (!appended)
+                columnNamesGenerated.Clear();
+            return appended;
         }
     }
 }

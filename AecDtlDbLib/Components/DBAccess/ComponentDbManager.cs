@@ -72,22 +72,13 @@ namespace Autodesk.ADT.AecDtlDbLib.Components.DBAccess
             sql.Length -= 2;
             sql.Append(")");
             component.TableName = tableName;
-            try
+            object[] values = ComponentValues(component);
+            return ExecuteInTransaction(() =>
             {
-                using (SqliteTransaction transaction = Connection.BeginTransaction())
-                {
-                    Execute(sql.ToString());
-                    Execute($"INSERT INTO Components ({ComponentColumns}) VALUES ($id, $parent, $name, $table, $search, $author, $url, $description, $created, $modified)",
-                        ComponentValues(component));
-                    transaction.Commit();
-                }
-                return true;
-            }
-            catch (SqliteException ex)
-            {
-                HandleException(ex);
-                return false;
-            }
+                Execute(sql.ToString());
+                Execute($"INSERT INTO Components ({ComponentColumns}) VALUES ($id, $parent, $name, $table, $search, $author, $url, $description, $created, $modified)",
+                    values);
+            });
         }
 
         public bool UpdateComponentRecordData(Component component)
@@ -110,23 +101,13 @@ namespace Autodesk.ADT.AecDtlDbLib.Components.DBAccess
         /// <summary> Drops the component's size table and removes its record and column names. </summary>
         public bool DeleteComponentTable(Component component)
         {
-            try
+            return ExecuteInTransaction(() =>
             {
-                using (SqliteTransaction transaction = Connection.BeginTransaction())
-                {
-                    if (CheckDBObjectNameForBadCharacters(component.TableName))
-                        Execute($"DROP TABLE IF EXISTS \"{component.TableName}\"");
-                    Execute("DELETE FROM ColumnDisplayNames WHERE ComponentId = $id", "$id", component.Id);
-                    Execute("DELETE FROM Components WHERE Id = $id", "$id", component.Id);
-                    transaction.Commit();
-                }
-                return true;
-            }
-            catch (SqliteException ex)
-            {
-                HandleException(ex);
-                return false;
-            }
+                if (CheckDBObjectNameForBadCharacters(component.TableName))
+                    Execute($"DROP TABLE IF EXISTS \"{component.TableName}\"");
+                Execute("DELETE FROM ColumnDisplayNames WHERE ComponentId = $id", "$id", component.Id);
+                Execute("DELETE FROM Components WHERE Id = $id", "$id", component.Id);
+            });
         }
 
         public bool DeleteComponentGroup(ComponentGroup group)
@@ -227,48 +208,38 @@ namespace Autodesk.ADT.AecDtlDbLib.Components.DBAccess
             if (!DataBaseAccessManagerBase.CheckDBObjectNameForBadCharacters(tableName))
                 return false;
             string id = SizeTableColumnInfoContainer.IdColumn;
-            try
+            return dataBase.ExecuteInTransaction(() =>
             {
-                using (SqliteTransaction transaction = dataBase.Connection.BeginTransaction())
+                foreach (DataRow row in rows.Rows)
                 {
-                    foreach (DataRow row in rows.Rows)
-                    {
-                        if (row.RowState == DataRowState.Deleted)
-                            dataBase.Execute($"DELETE FROM \"{tableName}\" WHERE \"{id}\" = $id", "$id", row[id, DataRowVersion.Original]);
-                    }
-                    foreach (DataRow row in rows.Rows)
-                    {
-                        if (row.RowState != DataRowState.Added && row.RowState != DataRowState.Modified)
-                            continue;
-                        if (row.IsNull(id))
-                        {
-                            using (SqliteCommand next = dataBase.CreateCommand($"SELECT IFNULL(MAX(\"{id}\"), 0) + 1 FROM \"{tableName}\""))
-                                row[id] = Convert.ToInt32(next.ExecuteScalar());
-                        }
-                        List<object> values = new List<object>();
-                        List<string> names = new List<string>();
-                        for (int i = 0; i < rows.Columns.Count; i++)
-                        {
-                            names.Add($"\"{rows.Columns[i].ColumnName}\"");
-                            values.Add("$p" + i);
-                            values.Add(row[i]);
-                        }
-                        string sql = row.RowState == DataRowState.Added
-                            ? $"INSERT INTO \"{tableName}\" ({string.Join(", ", names)}) VALUES ({string.Join(", ", names.Select((n, i) => "$p" + i))})"
-                            : $"UPDATE \"{tableName}\" SET {string.Join(", ", names.Select((n, i) => n + " = $p" + i))} WHERE \"{id}\" = $original";
-                        values.Add("$original");
-                        values.Add(row.RowState == DataRowState.Modified ? row[id, DataRowVersion.Original] : null);
-                        dataBase.Execute(sql, values.ToArray());
-                    }
-                    transaction.Commit();
+                    if (row.RowState == DataRowState.Deleted)
+                        dataBase.Execute($"DELETE FROM \"{tableName}\" WHERE \"{id}\" = $id", "$id", row[id, DataRowVersion.Original]);
                 }
-                return true;
-            }
-            catch (SqliteException ex)
-            {
-                dataBase.HandleException(ex);
-                return false;
-            }
+                foreach (DataRow row in rows.Rows)
+                {
+                    if (row.RowState != DataRowState.Added && row.RowState != DataRowState.Modified)
+                        continue;
+                    if (row.IsNull(id))
+                    {
+                        using (SqliteCommand next = dataBase.CreateCommand($"SELECT IFNULL(MAX(\"{id}\"), 0) + 1 FROM \"{tableName}\""))
+                            row[id] = Convert.ToInt32(next.ExecuteScalar());
+                    }
+                    List<object> values = new List<object>();
+                    List<string> names = new List<string>();
+                    for (int i = 0; i < rows.Columns.Count; i++)
+                    {
+                        names.Add($"\"{rows.Columns[i].ColumnName}\"");
+                        values.Add("$p" + i);
+                        values.Add(row[i]);
+                    }
+                    string sql = row.RowState == DataRowState.Added
+                        ? $"INSERT INTO \"{tableName}\" ({string.Join(", ", names)}) VALUES ({string.Join(", ", names.Select((n, i) => "$p" + i))})"
+                        : $"UPDATE \"{tableName}\" SET {string.Join(", ", names.Select((n, i) => n + " = $p" + i))} WHERE \"{id}\" = $original";
+                    values.Add("$original");
+                    values.Add(row.RowState == DataRowState.Modified ? row[id, DataRowVersion.Original] : null);
+                    dataBase.Execute(sql, values.ToArray());
+                }
+            });
         }
     }
 }

@@ -56,35 +56,25 @@ namespace Autodesk.ADT.AecDtlDbLib.Keynotes.DBAccess
         /// <summary> Writes every delete, add, edit and move of a keynote tree in one transaction; nothing is written if one fails. </summary>
         public bool SubmitDataTreeChangesToDatabase(DataTreeOutputDataCache changes)
         {
-            try
+            return ExecuteInTransaction(() =>
             {
-                using (SqliteTransaction transaction = Connection.BeginTransaction())
-                {
-                    foreach (Keynote keynote in changes.DeletedLeaves)
-                        Execute("DELETE FROM Keynotes WHERE Id = $id", "$id", keynote.Id);
-                    foreach (KeynoteGroup group in changes.DeletedGroups)
-                        Execute("DELETE FROM KeynoteGroups WHERE Id = $id", "$id", group.Id);
-                    foreach (KeynoteGroup group in changes.AddedGroups)
-                        Execute("INSERT INTO KeynoteGroups (Id, ParentGroupId, Name, Description) VALUES ($id, $parent, $name, $description)",
-                            "$id", group.Id, "$parent", group.ParentGroupId, "$name", group.Name, "$description", group.Description);
-                    foreach (Keynote keynote in changes.AddedLeaves)
-                        Execute("INSERT INTO Keynotes (Id, ParentGroupId, Key, Note) VALUES ($id, $parent, $key, $note)",
-                            "$id", keynote.Id, "$parent", keynote.ParentGroupId, "$key", keynote.Key, "$note", keynote.Note);
-                    foreach (KeynoteGroup group in changes.ModifiedGroups)
-                        Execute("UPDATE KeynoteGroups SET ParentGroupId = $parent, Name = $name, Description = $description WHERE Id = $id",
-                            "$id", group.Id, "$parent", group.ParentGroupId, "$name", group.Name, "$description", group.Description);
-                    foreach (Keynote keynote in changes.ModifiedLeaves)
-                        Execute("UPDATE Keynotes SET ParentGroupId = $parent, Key = $key, Note = $note WHERE Id = $id",
-                            "$id", keynote.Id, "$parent", keynote.ParentGroupId, "$key", keynote.Key, "$note", keynote.Note);
-                    transaction.Commit();
-                }
-                return true;
-            }
-            catch (SqliteException ex)
-            {
-                HandleException(ex);
-                return false;
-            }
+                foreach (Keynote keynote in changes.DeletedLeaves)
+                    Execute("DELETE FROM Keynotes WHERE Id = $id", "$id", keynote.Id);
+                foreach (KeynoteGroup group in changes.DeletedGroups)
+                    Execute("DELETE FROM KeynoteGroups WHERE Id = $id", "$id", group.Id);
+                foreach (KeynoteGroup group in changes.AddedGroups)
+                    Execute("INSERT INTO KeynoteGroups (Id, ParentGroupId, Name, Description) VALUES ($id, $parent, $name, $description)",
+                        "$id", group.Id, "$parent", group.ParentGroupId, "$name", group.Name, "$description", group.Description);
+                foreach (Keynote keynote in changes.AddedLeaves)
+                    Execute("INSERT INTO Keynotes (Id, ParentGroupId, Key, Note) VALUES ($id, $parent, $key, $note)",
+                        "$id", keynote.Id, "$parent", keynote.ParentGroupId, "$key", keynote.Key, "$note", keynote.Note);
+                foreach (KeynoteGroup group in changes.ModifiedGroups)
+                    Execute("UPDATE KeynoteGroups SET ParentGroupId = $parent, Name = $name, Description = $description WHERE Id = $id",
+                        "$id", group.Id, "$parent", group.ParentGroupId, "$name", group.Name, "$description", group.Description);
+                foreach (Keynote keynote in changes.ModifiedLeaves)
+                    Execute("UPDATE Keynotes SET ParentGroupId = $parent, Key = $key, Note = $note WHERE Id = $id",
+                        "$id", keynote.Id, "$parent", keynote.ParentGroupId, "$key", keynote.Key, "$note", keynote.Note);
+            });
         }
 
         private T ReadOne<T>(string sql, string name, string value, Func<SqliteDataReader, T> read) where T : class
