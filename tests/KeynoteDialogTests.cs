@@ -56,7 +56,14 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
             using (var file = new TestDb("Keynotes", Data))
             {
                 var groups = new AecKeynoteDialog(file.Path_, "Walls", Dbs(file.Path_), true);
-                Ui.Run(groups.ShowDialog, form => Ui.Click(form, "buttonOK"));
+                Ui.Run(groups.ShowDialog, form =>
+                {
+                    // The root stands for the database, not a group.
+                    Tree(form).SelectedNode = Tree(form).Nodes[0];
+                    Assert.False(Ui.Find<Button>(form, "buttonOK").Enabled);
+                    Tree(form).SelectedNode = Node(form, "Walls");
+                    Ui.Click(form, "buttonOK");
+                });
                 Assert.Equal("Walls", ((KeynoteGroup)groups.GetSelectedObject()).Name);
 
                 var keynotes = new AecKeynoteDialog(file.Path_, "A1", Dbs(file.Path_), false);
@@ -82,8 +89,8 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                 var dialog = new AecKeynoteDialog(file.Path_, "W1", Dbs(file.Path_));
                 Ui.Run(dialog.ShowDialog, form =>
                 {
-                    Tree(form).SelectedNodes.Clear();
-                    Tree(form).SelectedNodes.AddRange(new[] { Node(form, "W1"), Node(form, "I1") });
+                    // The preselected key is in the selection; I1 is added as a ctrl+click does.
+                    Tree(form).SelectedNodes.Add(Node(form, "I1"));
                     Ui.Click(form, "buttonOK");
                 });
                 Assert.Equal(new[] { "I1", "W1" }, dialog.GetSelectedKeynotes().Cast<Keynote>().Select(k => k.Key).OrderBy(k => k));
@@ -118,6 +125,30 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                     });
                 Assert.Equal(second.Path_, dialog.GetLastUsedDb(false));
                 Assert.Equal(0, Count(first, "SELECT count(*) FROM Keynotes WHERE Key = 'W2'"));
+            }
+        }
+
+        [Fact]
+        public void K6_delete_right_after_entering_editor_mode_deletes_and_a_neighbour_of_the_bottom_node_is_selected()
+        {
+            using (var file = new TestDb("Keynotes", Data))
+            {
+                var dialog = new AecKeynoteDialog(file.Path_, "A1", Dbs(file.Path_), false);
+                Ui.Run(dialog.ShowDialog,
+                    form =>
+                    {
+                        Ui.Click(form, "buttonDialogMode");
+                        Ui.Click(form, "buttonDelete");
+                    },
+                    Ui.Answer(DialogResult.Yes),
+                    form =>
+                    {
+                        Assert.Same(Node(form, "Walls"), Tree(form).SelectedNode);
+                        Ui.Click(form, "buttonDialogMode");
+                    },
+                    Ui.Answer(DialogResult.Yes),
+                    form => Ui.Click(form, "buttonCancel"));
+                Assert.Equal(0, Count(file, "SELECT count(*) FROM KeynoteGroups WHERE Name = 'A1'"));
             }
         }
 

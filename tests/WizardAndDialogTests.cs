@@ -89,6 +89,12 @@ namespace AecDtlDb.Tests
             {
                 File.WriteAllText(path, "<AecRecipeSpec defaultUnit='mm'><Recipe><Implementation><ObjectARX funcRcp='Custom'/></Implementation></Recipe></AecRecipeSpec>");
                 Assert.False(new XMLManager().Initialize(path));
+                // An unreadable view refuses the file even when a good view follows it.
+                XMLManager manager = StampManager();
+                manager.Run(path, "mm");
+                File.WriteAllText(path, File.ReadAllText(path).Replace("<Recipe",
+                    "<Recipe idStr='Bad'><Label>Bad</Label><Implementation><ObjectARX funcRcp='Stamp'/></Implementation><Data><Item idStr='block'><AcadBlockProps><BlockName>B</BlockName></AcadBlockProps></Item></Data></Recipe><Recipe"));
+                Assert.False(new XMLManager().Initialize(path));
                 Assert.False(new XMLManager().Initialize(path + ".missing"));
             }
             finally
@@ -103,7 +109,7 @@ namespace AecDtlDb.Tests
         }
 
         [Fact]
-        public void Help_hands_the_topic_to_the_host_help()
+        public void Help_and_F1_hand_the_topic_to_the_host_help()
         {
             string log = Path.GetTempFileName();
             Environment.SetEnvironmentVariable("AEC_HELP_LOG", log);
@@ -111,10 +117,15 @@ namespace AecDtlDb.Tests
             {
                 using (HelpDialog dialog = new HelpDialog())
                 {
+                    TextBox box = new TextBox();
+                    dialog.Controls.Add(box);
                     dialog.SetHelp("keynote_topic");
                     dialog.AskForHelp();
+                    // F1 on a control of the dialog reaches the same help.
+                    Message f1 = Message.Create(box.Handle, 0x0100 /* WM_KEYDOWN */, (IntPtr)Keys.F1, IntPtr.Zero);
+                    Assert.True(box.PreProcessMessage(ref f1));
                 }
-                Assert.Equal("|keynote_topic", File.ReadAllText(log).Trim());
+                Assert.Equal(new[] { "|keynote_topic", "|keynote_topic" }, File.ReadAllLines(log));
             }
             finally
             {

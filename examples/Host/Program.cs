@@ -10,6 +10,7 @@ using Autodesk.ADT.AecDtlDbLib.Components;
 using Autodesk.ADT.AecDtlDbLib.Components.DBAccess;
 using Autodesk.ADT.AecDtlDbLib.Data;
 using Autodesk.ADT.AecDtlDbLib.Keynotes;
+using Autodesk.ADT.AecDtlDbUI;
 using Autodesk.ADT.AecDtlDbUI.ComponentWizard;
 using Autodesk.ADT.AecDtlDbUI.ComponentWizard.Form;
 using Autodesk.ADT.AecDtlDbUI.Components;
@@ -29,6 +30,8 @@ Host components DB [DB...] [--select] [--table ID --row ID] [--keynotes KDB...] 
     static int Main(string[] args)
     {
         Application.EnableVisualStyles();
+        // The host names the registry section where dialogs keep their place: the one the component manager falls back to.
+        FormPersistenceManager.SetRegistrySection(@"Software\Autodesk\AutoCAD");
         if (args.Length == 0)
         {
             Console.Error.WriteLine(Usage);

@@ -162,7 +162,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
 
         public string AddView(string currentView)
         {
-            NewViewForm form = new NewViewForm(GetAllViewNames(), string.Empty);
+            using NewViewForm form = new NewViewForm(GetAllViewNames(), string.Empty);
 
             if (form.ShowDialog() == DialogResult.OK)
             {
@@ -185,7 +185,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
 
         public string RenameView(string currentView)
         {
-            NewViewForm form = new NewViewForm(GetAllViewNames(), currentView);
+            using NewViewForm form = new NewViewForm(GetAllViewNames(), currentView);
 
             if (form.ShowDialog() == DialogResult.OK)
             {
@@ -567,10 +567,11 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
                         break;
                 }
 
+                // A view the wizard cannot read refuses the whole file.
+                if (!passed)
+                    return false;
             }
 
-            // Only the last recipe's result is returned; earlier failures are overwritten, and
-            // recipes that passed stay loaded.
             return passed;
         }
     }

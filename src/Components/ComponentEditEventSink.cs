@@ -458,7 +458,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
     {
       // dataBaseName must name the database file, since its creation and last-write times go to
       // the dialog.
-      ADTUIComp.Forms.ComponentDbFingerprintEditForm dialog = new ADTUIComp.Forms.ComponentDbFingerprintEditForm(
+      using ADTUIComp.Forms.ComponentDbFingerprintEditForm dialog = new ADTUIComp.Forms.ComponentDbFingerprintEditForm(
         System.IO.File.GetCreationTime(dataBaseName), System.IO.File.GetLastWriteTime(dataBaseName));
 
       dialog.Fingerprint = this.fingerprint;

@@ -292,7 +292,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
 
             // The validator is passed to the dialog and receives the original group and the edited
             // group.
-            ComponentGroupEditForm editForm = new ComponentGroupEditForm(databaseDirPath, ancestorPathKey, currentGroup, dirKeys, ModifiedComponentGroupValidator);
+            using ComponentGroupEditForm editForm = new ComponentGroupEditForm(databaseDirPath, ancestorPathKey, currentGroup, dirKeys, ModifiedComponentGroupValidator);
 
             DialogResult result = editForm.RunEditDialog();
             if (result != DialogResult.OK)
@@ -389,7 +389,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
 
             string databaseDirPath = Path.GetDirectoryName(dbAccess.DataBasePath);
 
-            ComponentGroupEditForm editForm = new ComponentGroupEditForm(databaseDirPath, ancestorPathKey, newGroup, dirKeys, NewComponentGroupValidator);
+            using ComponentGroupEditForm editForm = new ComponentGroupEditForm(databaseDirPath, ancestorPathKey, newGroup, dirKeys, NewComponentGroupValidator);
 
             DialogResult result = editForm.RunAddDialog();
             if (result != DialogResult.OK)

@@ -45,7 +45,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
     /// </summary>
     public string SelectKeynote(string keyIn, string selectedDb, StringCollection dbNames)
     {
-      KeynoteDialog keynoteDialog = new KeynoteDialog(
+      using KeynoteDialog keynoteDialog = new KeynoteDialog(
         selectedDb,
         keyIn,
         dbNames,

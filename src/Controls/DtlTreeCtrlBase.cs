@@ -164,6 +164,7 @@ internal abstract class DtlTreeCtrlBase : TreeView
    dataGraphNode.DetachNode();
   }
   TreeNode parent = node.Parent;
+  TreeNode neighbour = node.NextNode ?? node.PrevNode ?? parent;
   if (parent != null)
   {
    parent.Nodes.Remove(node);
@@ -171,6 +172,11 @@ internal abstract class DtlTreeCtrlBase : TreeView
   else
   {
    ((TreeView)this).Nodes.Remove(node);
+  }
+  // Windows selects a neighbour when the selected node goes; Mono selects none after the last.
+  if (base.SelectedNode == null)
+  {
+   base.SelectedNode = neighbour;
   }
   return true;
  }

@@ -114,10 +114,16 @@ namespace Autodesk.ADT.AecDtlDbUI.Controls
                 return;
             }
 
-            // Programmatic selection (SelectedNode set in code) only moves the range anchor and
-            // leaves the selection list unchanged.
+            // Programmatic selection (SelectedNode set in code) moves the range anchor; a node the
+            // list does not hold, as after the tree is rebuilt, becomes the whole selection.
             if (e.Action == TreeViewAction.Unknown)
             {
+                if (!selectedNodes.Contains(e.Node))
+                {
+                    HighlightSelectedNodes(false);
+                    selectedNodes.Clear();
+                    selectedNodes.Add(e.Node);
+                }
                 lastSelectedNode = e.Node;
                 return;
             }

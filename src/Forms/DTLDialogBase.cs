@@ -142,6 +142,20 @@ namespace Autodesk.ADT.AecDtlDbUI.Forms
 
 
 		/// <summary>
+		/// F1 anywhere in a dialog with a topic opens help: Mono raises HelpRequested on the
+		/// focused control alone and does not pass it up to the form as Windows does.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == Keys.F1 && m_strTopic != null)
+			{
+				ShowDialogHelp();
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
+		/// <summary>
 		/// Store the realtive position and size of this Dialog.
 		/// </summary>
 		protected override void OnFormClosed(FormClosedEventArgs e)

@@ -233,7 +233,8 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 			{
 				try
 				{
-					foreach (object obj in selectedNodes)
+					// A copy: the tree's selection moves on to a neighbour as each node goes.
+					foreach (object obj in selectedNodes.ToArray())
 					{
 						TreeNode treeNode = (TreeNode)obj;
 						treeView.DeleteNode(treeNode);
@@ -254,7 +255,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 
 		public void EditFingerprint()
 		{
-			KeynoteDbFingerprintEditForm dlg = new KeynoteDbFingerprintEditForm();
+			using KeynoteDbFingerprintEditForm dlg = new KeynoteDbFingerprintEditForm();
 			dlg.Fingerprint = fingerprint;
 			 
 			// The result is ignored. On OK the dialog has already written into this same
@@ -283,7 +284,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 			// ids stay consecutive from max + 1.
 			int nextId = treeView.DataGraph.GetMaxLeafID() + 1;
 
-			CopySeriesForm form = new CopySeriesForm();
+			using CopySeriesForm form = new CopySeriesForm();
 			DialogResult result = form.ShowDialog();
 	
 			if (result == DialogResult.OK)

@@ -63,7 +63,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 			currentObject = _currentObject;
 			Keynote inputKeynote = (currentObject as Keynote);
 
-			KeynoteEditForm retrieveData = new KeynoteEditForm(inputKeynote, new KeynoteDataValidator(this.ModifiedKeynoteDataValidator));
+			using KeynoteEditForm retrieveData = new KeynoteEditForm(inputKeynote, new KeynoteDataValidator(this.ModifiedKeynoteDataValidator));
 			DialogResult dialogResult = retrieveData.ShowDialog();
 			if (dialogResult != DialogResult.OK) return null;
 
@@ -85,7 +85,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 			// NewKeynoteDataValidator rejects an id at or below that maximum.
 			inputKeynote.Id = dataGraph.GetMaxLeafID() + 1;
 			
-			KeynoteEditForm retrieveData = new KeynoteEditForm(inputKeynote, new KeynoteDataValidator(this.NewKeynoteDataValidator));
+			using KeynoteEditForm retrieveData = new KeynoteEditForm(inputKeynote, new KeynoteDataValidator(this.NewKeynoteDataValidator));
 			DialogResult dialogResult = retrieveData.RunAddDialog();
 			if (dialogResult != DialogResult.OK) return null;
 		
@@ -104,7 +104,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 			currentObject = _currentObject;
 			KeynoteGroup inputGroup = (currentObject as KeynoteGroup);
 
-			KeynoteGroupEditForm retrieveData = new KeynoteGroupEditForm(inputGroup, new KeynoteGroupDataValidator(this.ModifiedKeynoteGroupValidator));
+			using KeynoteGroupEditForm retrieveData = new KeynoteGroupEditForm(inputGroup, new KeynoteGroupDataValidator(this.ModifiedKeynoteGroupValidator));
 			DialogResult dialogResult = retrieveData.RunEditDialog();
 			if (dialogResult != DialogResult.OK) return null;
 
@@ -126,7 +126,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 			// NewKeynoteGroupValidator requires.
 			inputGroup.Id = dataGraph.GetMaxGroupID()+ 1;
 
-			KeynoteGroupEditForm retrieveData = new KeynoteGroupEditForm(inputGroup, new KeynoteGroupDataValidator(this.NewKeynoteGroupValidator));
+			using KeynoteGroupEditForm retrieveData = new KeynoteGroupEditForm(inputGroup, new KeynoteGroupDataValidator(this.NewKeynoteGroupValidator));
 			DialogResult dialogResult = retrieveData.RunAddDialog();
 			if (dialogResult != DialogResult.OK) return null;
 

@@ -17,7 +17,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 		public static string NewKeynoteDatabaseLocationDialog()
 		{
 			KeynoteStringResourceManager rm = new KeynoteStringResourceManager();
-			SaveFileDialog dlg =  new SaveFileDialog();
+			using SaveFileDialog dlg =  new SaveFileDialog();
 			string strNewKeynoteDatabase = rm.GetString("NewKeynoteDatabase");
 			dlg.Title = rm.GetString("FileNavCreateDatabaseTitle");
 			dlg.Filter = rm.GetString("FileNavMSAccessFilesFilter");
@@ -36,7 +36,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes
 		public static string BrowseForDatabaseDialog()
 		{
 			KeynoteStringResourceManager rm = new KeynoteStringResourceManager();
-			OpenFileDialog dlg = new OpenFileDialog();
+			using OpenFileDialog dlg = new OpenFileDialog();
 			dlg.Title = rm.GetString("FileNavSelectKeynoteDatabaseTitle");
 			dlg.Filter = rm.GetString("FileNavMSAccessFilesFilter");
 			dlg.FilterIndex = 0;

@@ -289,7 +289,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         {
             if (AskToSaveData(true) == SaveDataAction.Cancel)
                 return;
-            NewColumnForm form = new NewColumnForm();
+            using NewColumnForm form = new NewColumnForm();
             System.Collections.Specialized.StringCollection displayNames = new System.Collections.Specialized.StringCollection();
             foreach (DataGridViewColumn column in Columns)
                 displayNames.Add(column.HeaderText);
@@ -311,7 +311,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         public void EditColumn(int columnIndex)
         {
             DataGridViewColumn column = Columns[columnIndex];
-            EditColumnForm form = new EditColumnForm(column.DataPropertyName, column.HeaderText);
+            using EditColumnForm form = new EditColumnForm(column.DataPropertyName, column.HeaderText);
             if (form.ShowDialog(FindForm()) != DialogResult.OK)
                 return;
             ComponentDbManager db = new ComponentDbManager(dataBasePath);

@@ -125,7 +125,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 
 		/// <summary>
 		/// A group counts as a keynote when the utility maps it to one. Otherwise it is returned
-		/// only if groups are selectable, else null.
+		/// only if groups are selectable and it is not the root, which stands for the database.
 		/// </summary>
 		public DtlObject GetSelectedObject()
 		{
@@ -146,7 +146,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 				{
 					return keynote;
 				}
-				if (canSelectGroup)
+				if (canSelectGroup && !treeViewKeynoteTree.IsRootNode(treeViewKeynoteTree.SelectedNode))
 				{
 					return keynoteGroup;
 				}
@@ -171,7 +171,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 			if (o is KeynoteGroup)
 			{
 				KeynoteGroup keynoteGroup = (KeynoteGroup)o;
-				if (KeynoteEditorUtil.CheckIfGroupMayBeTreatedAsKeynote(databaseName, keynoteGroup) != null || canSelectGroup)
+				if (KeynoteEditorUtil.CheckIfGroupMayBeTreatedAsKeynote(databaseName, keynoteGroup) != null || (canSelectGroup && !treeViewKeynoteTree.IsRootNode(treeViewKeynoteTree.SelectedNode)))
 				{
 					return keynoteGroup.Name;
 				}
