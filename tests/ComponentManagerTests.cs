@@ -248,7 +248,15 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
             }
         }
 
-        static DataRowView Row(Form form, int index) => (DataRowView)Grid(form).Rows[index].DataBoundItem;
+        /// <summary> Types into a cell as the user does: the cell becomes current, is edited and left. </summary>
+        static void Type(Form form, int row, string column, string text)
+        {
+            DetailDataGridControl grid = Grid(form);
+            grid.CurrentCell = grid.Rows[row].Cells[column];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            grid.EndEdit();
+        }
 
         [Fact]
         public void C13_size_rows_are_edited_and_leaving_asks_to_save_discard_or_stay()
@@ -260,7 +268,7 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                     {
                         EditMode(form);
                         Select(form, "Brick");
-                        Row(form, 0)["DESCRIPTION"] = "Discarded";
+                        Type(form, 0, "DESCRIPTION", "Discarded");
                         Select(form, "Block");
                     },
                     Ui.Answer(DialogResult.Cancel),
@@ -274,15 +282,18 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                     {
                         Assert.Equal(100002, Grid(form).CurrentTableID);
                         Select(form, "Brick");
-                        Assert.Equal("Small", Row(form, 0)["DESCRIPTION"]);
-                        Row(form, 0)["DESCRIPTION"] = "Tiny";
-                        Row(form, 1).Delete();
-                        ((DataTable)Grid(form).DataSource).Rows.Add(3, "Huge", "");
+                        Assert.Equal("Small", Grid(form).Rows[0].Cells["DESCRIPTION"].Value);
+                        Type(form, 0, "DESCRIPTION", "Tiny");
+                        Grid(form).Rows.RemoveAt(1);
+                        // Two rows through the new row; the blank new row left behind is no row.
+                        Type(form, Grid(form).NewRowIndex, "ID", "3");
+                        Type(form, 1, "DESCRIPTION", "Huge");
+                        Type(form, Grid(form).NewRowIndex, "ID", "4");
                         EditMode(form);
                     },
                     Ui.Answer(DialogResult.Yes),
                     form => Ui.Click(form, "buttonClose"));
-                Assert.Equal("1 Tiny,3 Huge", Scalar(file, "SELECT group_concat(ID || ' ' || DESCRIPTION) FROM (SELECT * FROM Brick_100001 ORDER BY ID)"));
+                Assert.Equal("1 Tiny,3 Huge,4 ", Scalar(file, "SELECT group_concat(ID || ' ' || ifnull(DESCRIPTION, '')) FROM (SELECT * FROM Brick_100001 ORDER BY ID)"));
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Autodesk.ADT.AecDtlDbLib.Components;
 using Component = Autodesk.ADT.AecDtlDbLib.Components.Component;
@@ -15,7 +16,9 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
 {
     /// <summary>
     /// The size table of the selected component: one row a size, headed by the columns' display
-    /// names. Edits stay in the grid until they are saved; leaving the table asks first.
+    /// names. Edits stay in the grid until they are saved; leaving the table asks first. The grid
+    /// holds the rows itself, each tagged with its table row: bound to a table, Mono's grid drops
+    /// and duplicates the rows added through its new row.
     /// </summary>
     internal class DetailDataGridControl : DataGridView
     {
@@ -47,15 +50,15 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         {
             get
             {
-                DataRowView row = CurrentRow?.DataBoundItem as DataRowView;
-                return row == null || row.Row.IsNull(SizeTableColumnInfoContainer.IdColumn) ? -1 : Convert.ToInt32(row[SizeTableColumnInfoContainer.IdColumn]);
+                DataRow row = CurrentRow?.Tag as DataRow;
+                return row == null || row.IsNull(SizeTableColumnInfoContainer.IdColumn) ? -1 : Convert.ToInt32(row[SizeTableColumnInfoContainer.IdColumn]);
             }
             set
             {
                 foreach (DataGridViewRow row in Rows)
                 {
-                    if (row.DataBoundItem is DataRowView view && !view.Row.IsNull(SizeTableColumnInfoContainer.IdColumn)
-                        && Convert.ToInt32(view[SizeTableColumnInfoContainer.IdColumn]) == value)
+                    if (row.Tag is DataRow tableRow && !tableRow.IsNull(SizeTableColumnInfoContainer.IdColumn)
+                        && Convert.ToInt32(tableRow[SizeTableColumnInfoContainer.IdColumn]) == value)
                     {
                         CurrentCell = row.Cells[0];
                         row.Selected = true;
@@ -69,8 +72,11 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
 
         private bool HasChanges => table != null && table.GetChanges() != null;
 
+        /// <summary> Pending edits are offered for saving in the old database before it changes. </summary>
         public void OnDataBaseChanged(string newDataBase)
         {
+            if (table != null)
+                AskToSaveData();
             dataBasePath = newDataBase;
             ClearDataGrid();
         }
@@ -116,15 +122,18 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
             if (answer == DialogResult.Yes)
                 return SaveData() ? SaveDataAction.Save : SaveDataAction.Cancel;
             table.RejectChanges();
+            FillRows();
             return SaveDataAction.DoNotSave;
         }
 
+        /// <summary> Lets go of the table id first, so emptying the grid selects no row of the old table. </summary>
         public void ClearDataGrid()
         {
-            DataSource = null;
+            currentTableID = -1;
+            Rows.Clear();
+            Columns.Clear();
             table = null;
             tableName = null;
-            currentTableID = -1;
         }
 
         /// <summary> Shows the size table of the component with the given id. </summary>
@@ -155,12 +164,14 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
                     }
                 }
                 newTable.AcceptChanges();
+                ClearDataGrid();
                 table = newTable;
                 tableName = component.TableName;
                 currentTableID = tableID;
-                DataSource = table;
-                foreach (DataGridViewColumn column in Columns)
-                    column.HeaderText = db.GetColumnDisplayName(tableID, column.DataPropertyName);
+                foreach (DataColumn column in table.Columns)
+                    Columns.Add(new DataGridViewTextBoxColumn { Name = column.ColumnName, DataPropertyName = column.ColumnName, ValueType = column.DataType,
+                        HeaderText = db.GetColumnDisplayName(tableID, column.ColumnName) });
+                FillRows();
             }
             finally
             {
@@ -301,7 +312,9 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
             ComponentDbManager db = new ComponentDbManager(dataBasePath);
             if (db.EstablishConnection() == null)
                 return;
-            if (db.AppendColumns(tableName, newColumns, new System.Collections.Specialized.StringCollection()))
+            // A name the table already has is not added, and its display name stays.
+            System.Collections.Specialized.StringCollection added = new System.Collections.Specialized.StringCollection();
+            if (db.AppendColumns(tableName, newColumns, added) && added.Count > 0)
                 db.SetColumnDisplayData(currentTableID, form.ColumnName, form.ColumnDisplayName);
             db.Disconnect();
             DisplayTable(currentTableID);
@@ -322,12 +335,44 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
             db.Disconnect();
         }
 
-        /// <summary> Ends the cell and the row being edited, so their values count as changes. </summary>
+        /// <summary> Shows the rows of the table, each tagged with its table row. </summary>
+        private void FillRows()
+        {
+            Rows.Clear();
+            foreach (DataRow row in table.Rows)
+                Rows[Rows.Add(row.ItemArray)].Tag = row;
+        }
+
+        /// <summary> Ends the cell being edited and brings the table up to the grid: changed cells, added and deleted rows. </summary>
         private void EndRowEdit()
         {
             EndEdit();
-            if (table != null)
-                BindingContext[table].EndCurrentEdit();
+            if (table == null)
+                return;
+            System.Collections.Generic.List<DataRow> shown = [];
+            foreach (DataGridViewRow gridRow in Rows)
+            {
+                // A new row the user left blank is no row, also where Mono keeps it once new rows are off.
+                if (gridRow.IsNewRow || (gridRow.Tag == null && gridRow.Cells.Cast<DataGridViewCell>().All(cell => cell.Value == null || cell.Value == DBNull.Value)))
+                    continue;
+                if (!(gridRow.Tag is DataRow row))
+                {
+                    row = table.NewRow();
+                    table.Rows.Add(row);
+                    gridRow.Tag = row;
+                }
+                foreach (DataGridViewCell cell in gridRow.Cells)
+                {
+                    // Compared as text: Mono keeps what is typed in a new row as text.
+                    object value = cell.Value ?? DBNull.Value;
+                    if (Convert.ToString(row[cell.ColumnIndex]) != Convert.ToString(value))
+                        row[cell.ColumnIndex] = value;
+                }
+                shown.Add(row);
+            }
+            foreach (DataRow row in table.Select())
+                if (!shown.Contains(row))
+                    row.Delete();
         }
 
         private bool IsKeynoteColumn(int columnIndex) =>
