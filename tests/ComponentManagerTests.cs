@@ -115,23 +115,36 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
             {
                 new Bitmap(4, 4).Save(Path.Combine(file.Folder, "component_100001.png"));
                 var manager = Manager(file, more: other.Path_);
-                Ui.Run(manager.ShowDialog, form =>
-                {
-                    Assert.Equal("Office", Ui.Find<TextBox>(form, "textBoxManufacture").Text);
-                    Select(form, "Brick");
-                    Assert.Equal("Ann", Ui.Find<TextBox>(form, "textBoxManufacture").Text);
-                    Assert.Equal("http://example.org", Ui.Find<TextBox>(form, "textBoxWebAddress").Text);
-                    Assert.Equal(2, Grid(form).RowDataCount);
-                    Assert.NotNull(Ui.Find<PictureBox>(form, "imageBoxDetailImage").Image);
+                Ui.Run(manager.ShowDialog,
+                    form =>
+                    {
+                        Assert.Equal("Office", Ui.Find<TextBox>(form, "textBoxManufacture").Text);
+                        Select(form, "Brick");
+                        Assert.Equal("Ann", Ui.Find<TextBox>(form, "textBoxManufacture").Text);
+                        Assert.Equal("http://example.org", Ui.Find<TextBox>(form, "textBoxWebAddress").Text);
+                        Assert.Equal(2, Grid(form).RowDataCount);
+                        Assert.NotNull(Ui.Find<PictureBox>(form, "imageBoxDetailImage").Image);
+                        // A group after a component shows the group's image, here none.
+                        Select(form, "Masonry");
+                        Assert.Null(Ui.Find<PictureBox>(form, "imageBoxDetailImage").Image);
 
-                    Ui.Filter(form, "textBoxFilterString", "block");
-                    Assert.Equal(new[] { "Masonry", "Blocks", "Block" }, Ui.Nodes(Tree(form).Nodes[0].Nodes).Select(Ui.Name));
+                        Ui.Filter(form, "textBoxFilterString", "block");
+                        Assert.Equal(new[] { "Masonry", "Blocks", "Block" }, Ui.Nodes(Tree(form).Nodes[0].Nodes).Select(Ui.Name));
 
-                    Ui.Commit(Ui.Find<ComboBox>(form, "comboBoxCurrentDatabase"), 1);
-                    Assert.NotNull(Node(form, "Beam"));
-                    Ui.Click(form, "buttonClose");
-                });
+                        // Pending grid edits are offered for saving before the database changes.
+                        EditMode(form);
+                        Select(form, "Block");
+                        Type(form, Grid(form).NewRowIndex, "ID", "7");
+                        Ui.Commit(Ui.Find<ComboBox>(form, "comboBoxCurrentDatabase"), 1);
+                    },
+                    Ui.Answer(DialogResult.Yes),
+                    form =>
+                    {
+                        Assert.NotNull(Node(form, "Beam"));
+                        Ui.Click(form, "buttonClose");
+                    });
                 Assert.Equal(other.Path_, manager.SelectedDatabase);
+                Assert.Equal(7L, Scalar(file, "SELECT ID FROM Block_100002"));
             }
         }
 
@@ -320,6 +333,15 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                     column =>
                     {
                         Ui.Type(column, "textBoxDisplayName", "Size");
+                        Ui.Click(column, "buttonOK");
+                    },
+                    form => Grid(form).AddColumn(),
+                    column =>
+                    {
+                        // A name the table already has adds nothing and leaves its display name.
+                        Ui.Find<ComboBox>(column, "comboBoxFieldType").SelectedIndex = 3;
+                        Ui.Type(column, "textBoxFieldName", "WIDTH");
+                        Ui.Type(column, "textBoxDisplayName", "Breite");
                         Ui.Click(column, "buttonOK");
                     },
                     form =>

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Autodesk.ADT.AecDtlDbLib.Components;
 using Autodesk.ADT.AecDtlDbLib.Components.DBAccess;
 using Autodesk.ADT.AecDtlDbLib.Data;
+using Autodesk.ADT.AecDtlDbLib.DBAccess;
 using Autodesk.ADT.AecDtlDbLib.Keynotes;
 using Autodesk.ADT.AecDtlDbUI;
 using Autodesk.ADT.AecDtlDbUI.ComponentWizard;
@@ -177,19 +178,36 @@ Host components DB [DB...] [--select] [--table ID --row ID] [--keynotes KDB...] 
         }
     }
 
-    /// <summary> Stand-in for the host's image store: images named after the object, in an Images folder beside the database. </summary>
+    /// <summary>
+    /// Stand-in for the host's image store: component and row images named after the object, in an Images folder beside the
+    /// database; the pictures the database holds for itself (beside it) and for groups (in the Images folder of the group's
+    /// or its nearest ancestor's path key).
+    /// </summary>
     sealed class ImagesBesideDatabase : IDetailObjectImagePath, IDetailDataGridDragDrop
     {
-        static string Dir(ComponentDbManager db) => Path.Combine(Path.GetDirectoryName(Path.GetFullPath(db.DataBasePath)), "Images");
+        static string Folder(ComponentDbManager db) => Path.GetDirectoryName(Path.GetFullPath(db.DataBasePath));
+        static string Dir(ComponentDbManager db) => Path.Combine(Folder(db), "Images");
         static string Find(string dir, string name) =>
             new[] { ".png", ".bmp", ".jpg", ".gif" }.Select(ext => Path.Combine(dir, name + ext)).FirstOrDefault(File.Exists);
 
-        public string GetDbImagePath(ComponentDbManager db) => Find(Dir(db), "database");
+        static string GroupPicture(ComponentDbManager db, int groupID)
+        {
+            var groups = db.GetAllGroups().Cast<ComponentGroup>().ToList();
+            ComponentGroup group = groups.FirstOrDefault(g => g.Id == groupID), keyed = group;
+            while (keyed != null && string.IsNullOrEmpty(keyed.PathKey))
+                keyed = groups.FirstOrDefault(g => g.Id == keyed.ParentGroupId);
+            if (string.IsNullOrEmpty(group?.Picture) || keyed == null || !(db.GetDirKeys()[keyed.PathKey] is string folder))
+                return null;
+            return Path.Combine(Folder(db), folder, "Images", group.Picture);
+        }
+
+        public string GetDbImagePath(ComponentDbManager db) =>
+            new FingerprintDataManager(db).GetFingerprint(1)?.Picture is string picture && picture.Length > 0 ? Path.Combine(Folder(db), picture) : null;
         public string GetComponentImagePath(ComponentDbManager db, int tableID) => Find(Dir(db), $"component_{tableID}");
         public string GetComponentImagePath(ComponentDbManager db, Component component) => GetComponentImagePath(db, component.Id);
         public string GetImagePath(ComponentDbManager db, int tableID, int rowID, int width, int height, ref bool thumbnail) =>
             Find(Dir(db), $"component_{tableID}_{rowID}") ?? GetComponentImagePath(db, tableID);
-        public string GetGroupImagePath(ComponentDbManager db, int groupID) => Find(Dir(db), $"group_{groupID}");
+        public string GetGroupImagePath(ComponentDbManager db, int groupID) => GroupPicture(db, groupID);
         public string GetGroupImagePath(ComponentDbManager db, ComponentGroup group) => GetGroupImagePath(db, group.Id);
         public string GetGroupImagesPath(ComponentDbManager db, int groupID) => Dir(db);
         public string GetGroupImagesPath(ComponentDbManager db, ComponentGroup group) => Dir(db);
