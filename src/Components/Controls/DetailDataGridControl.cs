@@ -75,8 +75,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         /// <summary> Pending edits are offered for saving in the old database before it changes. </summary>
         public void OnDataBaseChanged(string newDataBase)
         {
-            if (table != null)
-                AskToSaveData();
+            AskToSaveData();
             dataBasePath = newDataBase;
             ClearDataGrid();
         }

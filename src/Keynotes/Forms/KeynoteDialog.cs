@@ -124,8 +124,14 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 		}
 
 		/// <summary>
+		/// A selected group is picked as itself only where groups are selectable, and never the
+		/// root, which stands for the database.
+		/// </summary>
+		private bool IsGroupPickable => canSelectGroup && !treeViewKeynoteTree.IsRootNode(treeViewKeynoteTree.SelectedNode);
+
+		/// <summary>
 		/// A group counts as a keynote when the utility maps it to one. Otherwise it is returned
-		/// only if groups are selectable and it is not the root, which stands for the database.
+		/// only if it is pickable, else null.
 		/// </summary>
 		public DtlObject GetSelectedObject()
 		{
@@ -146,7 +152,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 				{
 					return keynote;
 				}
-				if (canSelectGroup && !treeViewKeynoteTree.IsRootNode(treeViewKeynoteTree.SelectedNode))
+				if (IsGroupPickable)
 				{
 					return keynoteGroup;
 				}
@@ -171,7 +177,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 			if (o is KeynoteGroup)
 			{
 				KeynoteGroup keynoteGroup = (KeynoteGroup)o;
-				if (KeynoteEditorUtil.CheckIfGroupMayBeTreatedAsKeynote(databaseName, keynoteGroup) != null || (canSelectGroup && !treeViewKeynoteTree.IsRootNode(treeViewKeynoteTree.SelectedNode)))
+				if (KeynoteEditorUtil.CheckIfGroupMayBeTreatedAsKeynote(databaseName, keynoteGroup) != null || IsGroupPickable)
 				{
 					return keynoteGroup.Name;
 				}
