@@ -298,15 +298,48 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                         Assert.Equal("Small", Grid(form).Rows[0].Cells["DESCRIPTION"].Value);
                         Type(form, 0, "DESCRIPTION", "Tiny");
                         Grid(form).Rows.RemoveAt(1);
-                        // Two rows through the new row; the blank new row left behind is no row.
-                        Type(form, Grid(form).NewRowIndex, "ID", "3");
-                        Type(form, 1, "DESCRIPTION", "Huge");
-                        Type(form, Grid(form).NewRowIndex, "ID", "4");
+                        // Two rows through the new row, their ids left to the save; the blank new row left behind is no row.
+                        Type(form, Grid(form).NewRowIndex, "DESCRIPTION", "Huge");
+                        Type(form, Grid(form).NewRowIndex, "DESCRIPTION", "Vast");
                         EditMode(form);
                     },
                     Ui.Answer(DialogResult.Yes),
+                    form =>
+                    {
+                        // The grid shows the saved ids and nothing is asked again.
+                        Assert.Equal(new object[] { 1, 2, 3 }, Enumerable.Range(0, 3).Select(i => Grid(form).Rows[i].Cells["ID"].Value));
+                        Ui.Click(form, "buttonClose");
+                    });
+                Assert.Equal("1 Tiny,2 Huge,3 Vast", Scalar(file, "SELECT group_concat(ID || ' ' || ifnull(DESCRIPTION, '')) FROM (SELECT * FROM Brick_100001 ORDER BY ID)"));
+            }
+        }
+
+        [Fact]
+        public void C13_text_a_number_column_cannot_take_is_not_stored_and_the_edits_beside_it_are_saved()
+        {
+            using (var file = new TestDb("Components", Data))
+            {
+                Ui.Run(Manager(file).ShowDialog,
+                    form =>
+                    {
+                        EditMode(form);
+                        Select(form, "Brick");
+                        Type(form, 0, "DESCRIPTION", "Tiny");
+                        Type(form, Grid(form).NewRowIndex, "ID", "wide");
+                        EditMode(form);
+                    },
+                    Ui.Answer(DialogResult.Yes),
+                    form =>
+                    {
+                        EditMode(form);
+                        Select(form, "Brick");
+                        Type(form, 1, "DESCRIPTION", "Big");
+                        Type(form, 0, "ID", "wide");
+                        Select(form, "Block");
+                    },
+                    Ui.Answer(DialogResult.Yes),
                     form => Ui.Click(form, "buttonClose"));
-                Assert.Equal("1 Tiny,3 Huge,4 ", Scalar(file, "SELECT group_concat(ID || ' ' || ifnull(DESCRIPTION, '')) FROM (SELECT * FROM Brick_100001 ORDER BY ID)"));
+                Assert.Equal("1 Tiny,2 Big", Scalar(file, "SELECT group_concat(ID || ' ' || DESCRIPTION) FROM (SELECT * FROM Brick_100001 ORDER BY ID)"));
             }
         }
 

@@ -180,7 +180,9 @@ INSERT INTO Keynotes VALUES (1, 1, 'W1', 'Brick'), (2, 1, 'W2', 'Stud'), (3, 2, 
                     },
                     form =>
                     {
-                        Select(form, "W1");
+                        // A right-clicked keynote outside the selection becomes the selection, once, so its own menu opens.
+                        Ui.RightClick(Tree(form), Node(form, "W1"));
+                        Assert.Equal(new[] { Node(form, "W1") }, Tree(form).SelectedNodes.Cast<TreeNode>());
                         Tree(form).RaiseKeynoteCopySeriesEvent();
                     },
                     copies =>

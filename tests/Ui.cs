@@ -40,6 +40,14 @@ namespace AecDtlDb.Tests
             tree.SelectedNodes?.Add(node);
         }
 
+        /// <summary> Presses the right mouse button on a node, as before its menu opens. </summary>
+        public static void RightClick(TreeView tree, TreeNode node)
+        {
+            node.EnsureVisible();
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0) });
+        }
+
         /// <summary> Types a filter and applies it as Enter does. </summary>
         public static void Filter(Form form, string textBox, string text)
         {

@@ -816,7 +816,8 @@ namespace Autodesk.ADT.AecDtlDbUI.Controls
 							SelectedNodes.Clear();
 						
 							SelectedNode = node;
-							SelectedNodes.Add(node);
+							if (! SelectedNodes.Contains(node))
+								SelectedNodes.Add(node);
 						}
 					}
 					else

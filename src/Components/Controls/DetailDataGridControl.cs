@@ -190,6 +190,10 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
                 if (!db.ComponentSizeTableDataManager.SaveRows(tableName, table))
                     return false;
                 table.AcceptChanges();
+                // The grid shows what was saved, the ids given to new rows included.
+                foreach (DataGridViewRow gridRow in Rows)
+                    if (gridRow.Tag is DataRow row)
+                        gridRow.SetValues(row.ItemArray);
                 return true;
             }
             finally
@@ -342,10 +346,29 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
                 Rows[Rows.Add(row.ItemArray)].Tag = row;
         }
 
-        /// <summary> Ends the cell being edited and brings the table up to the grid: changed cells, added and deleted rows. </summary>
+        /// <summary> Text a number column can't take is refused, in the new row too, where Mono would keep it as text. </summary>
+        protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
+        {
+            base.OnCellValidating(e);
+            try
+            {
+                if (e.FormattedValue is string text && text.Length > 0)
+                    Convert.ChangeType(text, Columns[e.ColumnIndex].ValueType);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>
+        /// Ends the cell being edited, dropping text its column can't take, and brings the table up to
+        /// the grid: changed cells, added and deleted rows.
+        /// </summary>
         private void EndRowEdit()
         {
-            EndEdit();
+            if (!EndEdit())
+                CancelEdit();
             if (table == null)
                 return;
             System.Collections.Generic.List<DataRow> shown = [];
