@@ -306,8 +306,10 @@ CREATE TABLE Block_100002 (ID DBTYPE_I4 PRIMARY KEY, DESCRIPTION DBTYPE_WVARCHAR
                     Ui.Answer(DialogResult.Yes),
                     form =>
                     {
-                        // The grid shows the saved ids and nothing is asked again.
+                        // The grid shows the saved ids and nothing is asked again, also when edit mode is entered and left.
                         Assert.Equal(new object[] { 1, 2, 3 }, Enumerable.Range(0, 3).Select(i => Grid(form).Rows[i].Cells["ID"].Value));
+                        EditMode(form);
+                        EditMode(form);
                         Ui.Click(form, "buttonClose");
                     });
                 Assert.Equal("1 Tiny,2 Huge,3 Vast", Scalar(file, "SELECT group_concat(ID || ' ' || ifnull(DESCRIPTION, '')) FROM (SELECT * FROM Brick_100001 ORDER BY ID)"));

@@ -369,6 +369,13 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         {
             if (!EndEdit())
                 CancelEdit();
+            // Mono counts a row added through the new row as still being added until the new row is
+            // left unedited; else, once new rows are off and on again, it takes the last row for the new row.
+            if (NewRowIndex >= 0 && CurrentCell != null)
+            {
+                CurrentCell = Rows[NewRowIndex].Cells[CurrentCell.ColumnIndex];
+                CancelEdit();
+            }
             if (table == null)
                 return;
             System.Collections.Generic.List<DataRow> shown = [];
