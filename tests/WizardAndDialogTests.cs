@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using Autodesk.ADT.AecDtlDbLib.Data;
 using Autodesk.ADT.AecDtlDbUI.ComponentWizard;
@@ -59,24 +60,32 @@ namespace AecDtlDb.Tests
         public void A_written_recipe_loads_again_with_its_views()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
+                // A fractional scale is written and read in the invariant form under a comma locale.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 XMLManager manager = StampManager();
                 StampXMLWriter copy = (StampXMLWriter)manager.GetRecipe(manager.GetAllViewNames()[0]).CloneMe();
                 copy.ViewName = "Plan";
+                copy.HasBlockScaleField = false;
+                copy.BlockScale = 0.5;
                 manager.AddRecipe(copy);
                 manager.Run(path, "mm");
+                Assert.Contains("<Scale>0.5</Scale>", File.ReadAllText(path));
 
                 XMLManager loaded = new XMLManager();
                 Assert.True(loaded.Initialize(path));
                 Assert.Equal("mm", loaded.Units);
                 Assert.Equal(2, loaded.GetAllViewNames().Count);
                 Assert.Equal("BLOCK", loaded.GetStampRecipe("plan").BlockField);
+                Assert.Equal(0.5, loaded.GetStampRecipe("plan").BlockScale);
                 Assert.True(loaded.DeleteRecipe("Plan", false));
                 Assert.False(loaded.HasRecipe("Plan"));
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 File.Delete(path);
             }
         }
@@ -173,6 +182,7 @@ namespace AecDtlDb.Tests
             foreach (string name in new[] { "wall2.png", "door.png" })
                 new Bitmap(4, 4).Save(Path.Combine(folder, name));
             File.WriteAllText(Path.Combine(folder, "readme.txt"), "not an image");
+            File.WriteAllText(Path.Combine(folder, "broken.png"), string.Empty);
             return folder;
         }
 
@@ -186,8 +196,11 @@ namespace AecDtlDb.Tests
                 Ui.Run(picker.ShowDialog, form =>
                 {
                     ListBox files = Ui.Find<ListBox>(form, "listBoxFileNames");
-                    Assert.Equal(new[] { "door.png", "wall2.png" }, files.Items.Cast<string>().OrderBy(f => f));
+                    Assert.Equal(new[] { "broken.png", "door.png", "wall2.png" }, files.Items.Cast<string>().OrderBy(f => f));
                     Assert.Equal("wall2.png", files.SelectedItem);
+                    // A damaged image file shows no preview.
+                    files.SelectedItem = "broken.png";
+                    Assert.Null(Ui.Find<PictureBox>(form, "pictureBox").Image);
                     files.SelectedItem = "door.png";
                     Ui.Click(form, "buttonOK");
                 });

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data;
 using System.Xml;
 using System.Xml.XPath;
@@ -620,13 +621,13 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
                     // Double.Parse uses the current culture and throws on text that is not a
                     // number, so a width written under one decimal separator may fail to load
                     // under another.
-                    startBlockWidth = Double.Parse(node.InnerText);
+                    startBlockWidth = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                     startBlockWidthType = string.Empty;
                 }
             }
             else
             {
-                startBlockWidth = Double.Parse(node.InnerText);
+                startBlockWidth = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                 startBlockWidthType = string.Empty;
             }
         }
@@ -652,13 +653,13 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
                 }
                 else
                 {
-                    repeatBlockWidth = Double.Parse(node.InnerText);
+                    repeatBlockWidth = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                     repeatBlockWidthType = string.Empty;
                 }
             }
             else
             {
-                repeatBlockWidth = Double.Parse(node.InnerText);
+                repeatBlockWidth = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                 repeatBlockWidthType = string.Empty;
             }
         }
@@ -684,13 +685,13 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
                 }
                 else
                 {
-                    endBlockWidth = Double.Parse(node.InnerText);
+                    endBlockWidth = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                     endBlockWidthType = string.Empty;
                 }
             }
             else
             {
-                endBlockWidth = Double.Parse(node.InnerText);
+                endBlockWidth = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                 endBlockWidthType = string.Empty;
             }
         }
@@ -740,7 +741,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
         node = dataNode.SelectSingleNode(xpath);
         // A missing GapSpacing leaves gapSpacing at whatever it already held; it is not reset
         // here.
-        if (node != null) gapSpacing = Double.Parse(node.InnerText);
+        if (node != null) gapSpacing = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
 
         //isJigOrientedX
         xpath = "child::Options/Jig/IsOrientedX";
@@ -877,7 +878,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             inputSource = startBlock;
         }
         UpdateBlock(doc, docFrag, "blockStart", blockLibLocation, remapLayers.ToString(), inputSource, hasStartBlockField);
-        UpdateScale(doc, docFrag, "blockStart", startBlockScaleField, startBlockScale.ToString(),hasStartBlockScaleField);
+        UpdateScale(doc, docFrag, "blockStart", startBlockScaleField, startBlockScale.ToString(CultureInfo.InvariantCulture),hasStartBlockScaleField);
         UpdateLayerKey(doc, docFrag, "blockStart", startBlockLayerKey);
 
         //Repeat block
@@ -890,7 +891,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             inputSource = repeatBlock;
         }
         UpdateBlock(doc, docFrag, "blockRepeat", blockLibLocation, remapLayers.ToString(), inputSource, hasRepeatBlockField);
-        UpdateScale(doc, docFrag, "blockRepeat", repeatBlockScaleField, repeatBlockScale.ToString(), hasRepeatBlockScaleField);
+        UpdateScale(doc, docFrag, "blockRepeat", repeatBlockScaleField, repeatBlockScale.ToString(CultureInfo.InvariantCulture), hasRepeatBlockScaleField);
         UpdateLayerKey(doc, docFrag, "blockRepeat", repeatBlockLayerKey);
 
         //End block
@@ -903,7 +904,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             inputSource = endBlock;
         }
         UpdateBlock(doc, docFrag, "blockEnd", blockLibLocation, remapLayers.ToString(), inputSource, hasEndBlockField);
-        UpdateScale(doc, docFrag, "blockEnd", endBlockScaleField, endBlockScale.ToString(), hasEndBlockScaleField);
+        UpdateScale(doc, docFrag, "blockEnd", endBlockScaleField, endBlockScale.ToString(CultureInfo.InvariantCulture), hasEndBlockScaleField);
         UpdateLayerKey(doc, docFrag, "blockEnd", endBlockLayerKey);
 
         // The shared layer key goes to the "block" item, matching what Init reads back with
@@ -945,7 +946,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
         {
             //Don't need to create an attribute since there is no data type attribute and there
             //is no default
-            node.InnerText = startBlockWidth.ToString();
+            node.InnerText = startBlockWidth.ToString(CultureInfo.InvariantCulture);
         }
 
         //Repeat Width
@@ -971,7 +972,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
         {
             //Don't need to create an attribute since there is no data type attribute and there
             //is no default
-            node.InnerText = repeatBlockWidth.ToString();
+            node.InnerText = repeatBlockWidth.ToString(CultureInfo.InvariantCulture);
         }
 
         //End Width
@@ -997,7 +998,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
         {
             //Don't need to create an attribute since there is no data type attribute and there
             //is no default
-            node.InnerText = endBlockWidth.ToString();
+            node.InnerText = endBlockWidth.ToString(CultureInfo.InvariantCulture);
         }
 
         //Package all
@@ -1020,7 +1021,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
         node = docFrag.FirstChild.SelectSingleNode(xpath);
         // The gap is written with the current culture's ToString, so it must load under a culture
         // that parses it with Double.Parse the same way.
-        node.InnerText = GapSpacing.ToString();
+        node.InnerText = GapSpacing.ToString(CultureInfo.InvariantCulture);
 
         //IsJigOrientedX
         xpath = "//Options/Jig/IsOrientedX";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using Autodesk.ADT.AecDtlDbLib.Data;
 
@@ -306,7 +307,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             // lowercased.
             UpdateBlock(doc, docFrag, "block", blockLibLocation, remapLayers.ToString(), 
                 block, hasRepeatBlockField);
-            UpdateScale(doc, docFrag, "block", repeatBlockScaleField, repeatBlockScale.ToString(), 
+            UpdateScale(doc, docFrag, "block", repeatBlockScaleField, repeatBlockScale.ToString(CultureInfo.InvariantCulture), 
                 hasRepeatBlockScaleField);
             UpdateLayerKey(doc, docFrag, "block", layerKeyAll);
             UpdateOptions(doc, docFrag);
@@ -344,7 +345,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             {
                 // SetOptions reads this fixed width back with double.Parse and sets the type to
                 // String.Empty.
-                node.InnerText = repeatBlockWidth.ToString();
+                node.InnerText = repeatBlockWidth.ToString(CultureInfo.InvariantCulture);
             }
 
             path = "//Options/RcpFunc/PackageAsBlock";
@@ -362,7 +363,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             path = "//Options/JigEnt/GapSpacing";
             validPath = VerifyPath(doc, docFrag, path);
             node = docFrag.FirstChild.SelectSingleNode(path);
-            node.InnerText = GapSpacing.ToString();
+            node.InnerText = GapSpacing.ToString(CultureInfo.InvariantCulture);
 
             path = "//Options/Jig/IsOrientedX";
             validPath = VerifyPath(doc, docFrag, path);
@@ -456,13 +457,13 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
                         // double.Parse throws FormatException if the text is not a number. Nothing
                         // here catches it, so it leaves Init as an exception rather than a false
                         // return.
-                        repeatBlockWidth = double.Parse(node.InnerText);
+                        repeatBlockWidth = double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                         repeatBlockWidthType = String.Empty;
                     }
                 }
                 else
                 {
-                    repeatBlockWidth = double.Parse(node.InnerText);
+                    repeatBlockWidth = double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                     repeatBlockWidthType = String.Empty;
                 }
             }
@@ -503,7 +504,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             path = "child::Options/JigEnt/GapSpacing";
             node = dataNode.SelectSingleNode(path);
             if (node != null) 
-                gapSpacing = double.Parse(node.InnerText);
+                gapSpacing = double.Parse(node.InnerText, CultureInfo.InvariantCulture);
 
             path = "child::Options/Jig/IsOrientedX";
             node = dataNode.SelectSingleNode(path);

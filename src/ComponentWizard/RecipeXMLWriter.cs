@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using Autodesk.ADT.AecDtlDbLib.DB;
@@ -135,15 +136,15 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
 					}
 					else
 					{
-						// double.Parse follows the current culture and throws on text that is not
-						// a number.
-						scale = double.Parse(idStrNode.InnerText);
+						// The scale is read in the invariant form the writers use; double.Parse
+						// throws on text that is not a number.
+						scale = double.Parse(idStrNode.InnerText, CultureInfo.InvariantCulture);
 						hasField = false;
 					}
 				}
 				else
 				{
-					scale = double.Parse(idStrNode.InnerText);
+					scale = double.Parse(idStrNode.InnerText, CultureInfo.InvariantCulture);
 					hasField = false;
 				}
 			}
@@ -181,9 +182,12 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
                     node = docFrag.FirstChild.SelectSingleNode(xPathSearch);
                     if (node == null)
                     {
-                        // A step holding a predicate such as Item[@idStr='x'] is passed whole as
-                        // an element name, so only plain names can be created here.
-                        XmlNode newNode = doc.CreateElement(nameSplit[i]);
+                        // A step holding a predicate such as Item[@idStr='x'] creates the element
+                        // with that attribute.
+                        string[] step = nameSplit[i].Split('[', '=', ']');
+                        XmlElement newNode = doc.CreateElement(step[0]);
+                        if (step.Length > 1)
+                            newNode.SetAttribute(step[1].TrimStart('@'), step[2].Trim('\''));
                         parentNode = parentNode.AppendChild(newNode);
                     }
                     else
@@ -205,8 +209,8 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
 
 			XmlAttribute refAttr = doc.CreateAttribute("ref");
             refAttr.Value = "layerKey";
-            // The ref="layerKey" attribute is set before the emptiness check, so it is also added
-            // when the Item is about to be cleared.
+            // The ref="layerKey" attribute is set before the emptiness check; an empty key then
+            // drops the Layer node with it.
             node.Attributes.SetNamedItem(refAttr);
 
             if (layerKey.Length > 0)
@@ -216,9 +220,8 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             else //remove node
             {
                 XmlNode parentNode = node.ParentNode;
-                // RemoveAll on the Item drops its children and its idStr attribute, leaving an
-                // empty Item element behind.
-                parentNode.RemoveAll();
+                // Only the Layer node goes; a Linetype beside it stays.
+                parentNode.RemoveChild(node);
             }
         }
 

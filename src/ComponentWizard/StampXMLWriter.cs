@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using Autodesk.ADT.AecDtlDbLib.Data;
 
@@ -247,7 +248,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             // bool.ToString gives "True" or "False", not lowercased like the option values.
             UpdateBlock(doc, docFrag, "block", blockLibLocation, remapLayers.ToString(), 
                 m_block, hasBlockField);
-            UpdateScale(doc, docFrag, "block", blockScaleField, blockScale.ToString(), 
+            UpdateScale(doc, docFrag, "block", blockScaleField, blockScale.ToString(CultureInfo.InvariantCulture), 
                 hasBlockScaleField);
             UpdateLayerKey(doc, docFrag, "block", layerKeyAll);
             UpdateOptions(doc, docFrag);

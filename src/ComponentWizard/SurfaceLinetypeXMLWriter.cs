@@ -306,8 +306,8 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             labelNode.InnerText = ViewName;
 
             UpdateLayerKey(doc, docFrag, "boundary", layerKeyAll);
-            // An empty infill layer key empties the Item, and UpdateLinetype then rebuilds the
-            // Linetype path under it.
+            // An empty infill layer key drops the Layer node, and UpdateLinetype then writes the
+            // Linetype path beside it.
             UpdateLayerKey(doc, docFrag, "infill", hatchLayer);
             UpdateLinetype(doc, docFrag, "infill", linetypeAliasField, linetypeAlias, hasDataBaseLinetypeAlias);
             UpdateOptions(doc, docFrag);

@@ -132,13 +132,13 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
             XmlDocument doc = new XmlDocument();
             try
             {
-                XmlTextReader reader = new XmlTextReader(location);
+                using XmlTextReader reader = new XmlTextReader(location);
                 // No external resolver, so DTDs and entities referenced by the file are not
                 // fetched.
                 reader.XmlResolver = null;
 
                 // Advances the reader one node before Load; any read or parse failure returns
-                // false through the catch below.
+                // false through the catch below, and the reader is closed either way.
                 reader.Read();
                 doc.Load(reader);
 

@@ -132,8 +132,19 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard.Form
     private void listBoxFileNames_SelectedIndexChanged(object sender, EventArgs e)
     {
       string imageFile = Path.Combine(imageDirectoryPath, this.listBoxFileNames.SelectedItem.ToString());
-      // Image.FromFile keeps the file open while the image is in use.
-      this.pictureBox.Image = Image.FromFile(imageFile);
+      // Image.FromFile keeps the file open while the image is in use, so the previous preview is
+      // disposed once replaced.
+      Image previous = this.pictureBox.Image;
+      try
+      {
+        this.pictureBox.Image = Image.FromFile(imageFile);
+      }
+      catch (OutOfMemoryException)
+      {
+        // An empty or damaged image file shows no preview.
+        this.pictureBox.Image = null;
+      }
+      previous?.Dispose();
     }
 
     private void okButton_Click(object sender, EventArgs e)
