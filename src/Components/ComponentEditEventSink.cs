@@ -294,7 +294,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
     private bool DeleteGroup(ComponentDbManager db, ComponentDataGraphGroupNode groupNode)
     {
       // Depth-first: child groups and component tables are deleted before the group itself. A
-      // SystemException stops this level and returns false.
+      // child that fails, or a SystemException, stops this level and returns false.
       ADTLibUtility.UtilityClass.GuardAgainstNullArguments("db", db, "groupNode", groupNode);
       try
       {
@@ -303,11 +303,13 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
         {
           if (childNode is ComponentDataGraphGroupNode)
           {
-            DeleteGroup(db, (ComponentDataGraphGroupNode)childNode);
+            if (!DeleteGroup(db, (ComponentDataGraphGroupNode)childNode))
+              return false;
           }
           else if (childNode is ComponentDataGraphComponentNode)
           {
-            db.DeleteComponentTable(((ComponentDataGraphComponentNode)childNode).Component);
+            if (!db.DeleteComponentTable(((ComponentDataGraphComponentNode)childNode).Component))
+              return false;
           }
         }
 

@@ -297,8 +297,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
             DialogResult result = editForm.RunEditDialog();
             if (result != DialogResult.OK)
             {
-                // On cancel this returns while the connection is still open, because Disconnect is
-                // only reached on OK.
+                dbAccess.Disconnect();
                 return null; // error
             }
 
@@ -394,7 +393,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components
             DialogResult result = editForm.RunAddDialog();
             if (result != DialogResult.OK)
             {
-                // As in EditComponentGroup, a cancelled dialog returns without disconnecting.
+                dbAccess.Disconnect();
                 return null;
             }
 

@@ -108,12 +108,13 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         /// <returns>A string collection that contains data fields associated with this node.</returns>
         protected override StringCollection GetDataForFiltering()
         {
-            ComponentGroup group = this.ComponentGroup;
+            ComponentGroup group = this.GroupObject as ComponentGroup;
 
             // Filter data is the search-key words plus the name, all upper-case. SearchKey "roof,
-            // deck" with name "Slab" gives "ROOF", " DECK", "SLAB".
+            // deck" with name "Slab" gives "ROOF", " DECK", "SLAB". A node without a group has
+            // its name alone.
             StringCollection keySet = ComponentNodesUtilityClass.ParseKeywordString(
-                group.SearchKey);
+                group?.SearchKey ?? string.Empty);
 
             if (keySet == null)
             {

@@ -114,8 +114,9 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Controls
         protected override StringCollection GetDataForFiltering()
         {
             // Filter data is the search-key words plus the name, all upper-case. SearchKey "brick,
-            // wall" with name "Stud" gives "BRICK", " WALL", "STUD".
-            StringCollection keySet = ComponentNodesUtilityClass.ParseKeywordString(this.Component.SearchKey);
+            // wall" with name "Stud" gives "BRICK", " WALL", "STUD". A node without a component
+            // has its name alone.
+            StringCollection keySet = ComponentNodesUtilityClass.ParseKeywordString((this.LeafObject as Component)?.SearchKey ?? string.Empty);
 
             if (keySet == null)
             {

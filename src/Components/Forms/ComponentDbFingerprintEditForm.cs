@@ -15,6 +15,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
 	public class ComponentDbFingerprintEditForm : DtlComponentDialogBase
 	{
         private DtlDbFingerprint fingerprint;
+        private string newPicture;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -69,9 +70,10 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
 		{
 			UtilityClass.GuardAgainstNullOrEmptyString ( "imagePath", imagePath );
 
-			// Only the bare file name is stored, for example "C:\Pics\db.png" becomes "db.png".
-			// ImagePath later resolves it against the picture control's ImageDirectory.
-			fingerprint.Picture = Path.GetFileName ( imagePath );
+			// Only the bare file name is kept, for example "C:\Pics\db.png" becomes "db.png", and it
+			// reaches the fingerprint on OK. ImagePath later resolves it against the picture
+			// control's ImageDirectory.
+			newPicture = Path.GetFileName ( imagePath );
 		}
 
 		/// <summary>
@@ -121,8 +123,9 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
 
 		private void buttonOK_Click ( object sender, EventArgs e)
 		{
-            // Dates and Picture are not copied here. Picture was already written to the
-            // fingerprint when the image was selected.
+            // Dates are not copied here. Picture changes only when a new image was selected.
+            if (newPicture != null)
+                fingerprint.Picture = newPicture;
             fingerprint.Guid = this.textBoxGUID.Text;
             fingerprint.Author = this.textBoxAutor.Text;
             fingerprint.Description = this.textBoxDescription.Text;
@@ -158,6 +161,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
 
 		protected override void OnLoad(EventArgs e)
 		{
+            base.OnLoad(e);
             this.textBoxGUID.Text = fingerprint.Guid;
             this.textBoxAutor.Text = fingerprint.Author;
             this.textBoxDescription.Text = fingerprint.Description;
@@ -168,7 +172,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
 			string imgPath = ImagePath;
 			if( imgPath != null && imgPath.Trim().Length > 0)
 			{
-				// Image.FromFile keeps the file open for as long as the image exists.
+				// Image.FromFile keeps the file open until the image is disposed with the form.
 				pictureBoxDbImage.Image = System.Drawing.Image.FromFile( imgPath );
 			}
 		}
@@ -185,6 +189,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
 				{
 					components.Dispose();
 				}
+				pictureBoxDbImage.Image?.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -214,7 +214,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
                 if (currentImageFile.Length == 0)
                 { return null; }
                 string imageDir = ImageDirectory;
-                if (imageDir == null)
+                if (string.IsNullOrEmpty(imageDir))
                 { return null; }
                 string imagePath = Path.Combine(imageDir, currentImageFile);
                 if (!File.Exists(imagePath))

@@ -677,7 +677,8 @@ namespace Autodesk.ADT.AecDtlDbUI.Components.Forms
             // connections with this path.
             currentDataBasePath = newDataBase;
 
-            editEventSink.Fingerprint = fingerprint;
+            if (editEventSink != null)
+                editEventSink.Fingerprint = fingerprint;
 
             UpdateFingerintControls(fingerprint);
 
