@@ -144,6 +144,7 @@ internal abstract class DtlTreeCtrlBase : TreeView
   }
   catch (Exception)
   {
+   base.EndUpdate();
    result = false;
   }
   return result;

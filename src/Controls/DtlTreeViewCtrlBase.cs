@@ -78,11 +78,16 @@ namespace Autodesk.ADT.AecDtlDbUI.Controls
 
                         HighlightSelectedNodes(true);
 
-                        // set the focus on the last selected item
-                        SelectedNode = selectedNodes[selectedNodes.Count - 1] as TreeNode;
+                        // An empty selection, as after a range that held no leaves, leaves the
+                        // focus where it is.
+                        if (selectedNodes.Count > 0)
+                        {
+                            // set the focus on the last selected item
+                            SelectedNode = selectedNodes[selectedNodes.Count - 1] as TreeNode;
 
-                        // cancel the next selection because of the OnAfterSelect
-                        cancelSelection = true;
+                            // cancel the next selection because of the OnAfterSelect
+                            cancelSelection = true;
+                        }
                     }
                     else
                     {
@@ -154,8 +159,13 @@ namespace Autodesk.ADT.AecDtlDbUI.Controls
                     TreeNode secondNode = e.Node;
 
                     // Walks the visible tree in order, so the range can run upward or downward and
-                    // only reaches into expanded groups.
-                    SelectRange(null, ref firstNode, ref secondNode);
+                    // only reaches into expanded groups. An anchor the walk never meets, in a
+                    // collapsed group or gone from the tree, leaves the clicked node alone.
+                    if (!SelectRange(null, ref firstNode, ref secondNode))
+                    {
+                        selectedNodes.Clear();
+                        selectedNodes.Add(e.Node);
+                    }
                 }
             }
             else if (ModifierKeys == Keys.Control)

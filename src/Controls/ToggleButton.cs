@@ -27,15 +27,15 @@ namespace Autodesk.ADT.AecDtlDbUI.Controls
 
             PushButtonState state = PushButtonState.Normal;
 
-            // PushButtonState flags are OR-ed here, so a disabled toggled-on button gets a
-            // combined state value.
+            // PushButtonState is not a set of flags: a disabled button is drawn disabled, toggled
+            // on or not.
             if (!Enabled)
             {
-                state |= PushButtonState.Disabled;
+                state = PushButtonState.Disabled;
             }
-            if (toggleOn)
+            else if (toggleOn)
             {
-                state |= PushButtonState.Hot | PushButtonState.Pressed;
+                state = PushButtonState.Pressed;
             }
 
             // Untoggled and enabled: the base button drawing is used unchanged.
