@@ -297,6 +297,8 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Controls
 				if ( string.Compare(keynote.Key,parentGroup.Name, StringComparison.Ordinal) == 0 )  // Match? It's a dummy keynote
 				{               
 					nodes.Remove( keynoteNode );
+					// The next node has moved into this index.
+					nIndex--;
 				}
 			}
 		}

@@ -353,7 +353,7 @@ namespace Autodesk.ADT.AecDtlDbUI.Keynotes.Forms
 				}
 			}
 			DtlTreeNodeBase dtlTreeNodeBase = treeViewKeynoteTree.SelectedNode as DtlTreeNodeBase;
-			int iD = dtlTreeNodeBase.ID;
+			int iD = dtlTreeNodeBase?.ID ?? 0;
 			bool flag = dtlTreeNodeBase is DtlGroupTreeNode;
 			// Toggle returns the new state. Until the next line runs, EditorMode and the tree's
 			// EditorMode disagree.
