@@ -618,9 +618,8 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
                 }
                 else
                 {
-                    // Double.Parse uses the current culture and throws on text that is not a
-                    // number, so a width written under one decimal separator may fail to load
-                    // under another.
+                    // Widths are read in the invariant form the writer uses; Double.Parse throws
+                    // on text that is not a number.
                     startBlockWidth = Double.Parse(node.InnerText, CultureInfo.InvariantCulture);
                     startBlockWidthType = string.Empty;
                 }
@@ -1019,8 +1018,7 @@ namespace Autodesk.ADT.AecDtlDbUI.ComponentWizard
         xpath = "//Options/JigEnt/GapSpacing";
         pathExists = VerifyPath(doc, docFrag, xpath);
         node = docFrag.FirstChild.SelectSingleNode(xpath);
-        // The gap is written with the current culture's ToString, so it must load under a culture
-        // that parses it with Double.Parse the same way.
+        // The gap is written in the invariant form that SetOptions reads back under any culture.
         node.InnerText = GapSpacing.ToString(CultureInfo.InvariantCulture);
 
         //IsJigOrientedX
